@@ -1,7 +1,6 @@
-using Minovel_CommonLib;
+using Machan_CommonLib;
 using Newtonsoft.Json.Linq;
-using OBSWebsocketDotNet;
-using OBSWebsocketDotNet.Types;
+using OBSWSNeo;
 using Rug.Osc;
 using System;
 using System.Collections.Generic;
@@ -55,9 +54,9 @@ namespace TelopAssistants
 									set_item["source"] = SourceName;
 									set_item["text"] = send_text.TrimEnd( new char[] { '\r' , '\n' } );
 									if( OBS_sourceList[ SourceName ]?.ToLower().IndexOf( "free" ) >= 0 ) {
-										_obs?.SendRequest( "SetTextFreetype2Properties" , set_item );
+										_obs?.SendTextData( SourceName , ( string ) set_item[ "text" ] );
 									} else {
-										_obs?.SendRequest( "SetTextGDIPlusProperties" , set_item );
+										_obs?.SendTextData( SourceName , ( string ) set_item[ "text" ] );
 									}
 								}
 							}
@@ -65,20 +64,20 @@ namespace TelopAssistants
 								// Image and media sources also need non-blank text and are left
 								// unchanged otherwise.
 								if( text.Length > 0 && !string.IsNullOrEmpty( text.TrimEnd( new char[] { '\r' , '\n' } ) ) ) {
-									var data = _obs?.GetSourceSettings( SourceName );
+									var data = _obs?.GetInputSettings( SourceName );
 									var set_item = new JObject();
 									set_item["file"] = send_full_text;
-									_obs?.SetSourceSettings( SourceName , set_item );
+									_obs?.SetInputSettings( SourceName , set_item );
 								}
 							}
 							if( OBS_sourceList[ SourceName ]?.ToLower().IndexOf( "ffmpeg_source" ) >= 0 ) {
 								if( text.Length > 0 && !string.IsNullOrEmpty( text.TrimEnd( new char[] { '\r' , '\n' } ) ) ) {
-									var data = _obs?.GetSourceSettings( SourceName );
+									var data = _obs?.GetInputSettings( SourceName );
 									var set_item = new JObject();
 									set_item["local_file"] = send_full_text;
 									// Both file keys are set with the same path.
 									set_item["file"] = send_full_text;
-									_obs?.SetSourceSettings( SourceName , set_item );
+									_obs?.SetInputSettings( SourceName , set_item );
 								}
 							}
 							if( OBS_sourceList[ SourceName ]?.ToLower().IndexOf( "browser" ) >= 0 ) {
@@ -89,7 +88,7 @@ namespace TelopAssistants
 									} catch {
 										isfile = false;
 									}
-									var data = _obs?.GetSourceSettings( SourceName );
+									var data = _obs?.GetInputSettings( SourceName );
 									var set_item = new JObject();
 									// An existing local file switches the browser source to
 									// local-file mode. Any other text is treated as a URL, and the
@@ -102,7 +101,7 @@ namespace TelopAssistants
 										set_item["local_file"] = "";
 										set_item["url"] = send_full_text;
 									}
-									_obs?.SetSourceSettings( SourceName , set_item );
+									_obs?.SetInputSettings( SourceName , set_item );
 								}
 							}
 						} else {
@@ -133,7 +132,7 @@ namespace TelopAssistants
 						string[] values = OBS_sourceList[ SourceName ].Split( new char[] { '|' } , 3 );
 						try {
 							if( values.Length > 2 )
-								_obs?.SetSourceFilterVisibility( values[ 1 ] , values[ 2 ] , isVisible );
+								_obs?.SetSourceFilterEnabled( values[ 1 ] , values[ 2 ] , isVisible );
 						} catch( Exception ex ) {
 							if( InvokeRequired ) {
 								this.Invoke( ( Action ) ( () => {
@@ -146,25 +145,17 @@ namespace TelopAssistants
 					} else {
 						try {
 							if( isVisible ) {
-								var st = _obs?.GetSceneItemProperties( SourceName );
+								var st = _obs?.GetCurrentProgramScene();
 								var set_item = new JObject();
 								set_item["item"] = SourceName;
 								set_item["visible"] = true;
-								if( st != null ) {
-									// Send the current lock state along with the visibility change
-									// so the lock is kept.
-									set_item["locked"] = st?.Locked;
-								}
-								_obs?.SetSceneItemProperties( set_item );
+								_obs?.SetSceneItemEnabled( st , _obs.GetSceneItemId( st , SourceName ) , true );
 							} else {
-								var st = _obs?.GetSceneItemProperties( SourceName );
+								var st = _obs?.GetCurrentProgramScene();
 								var set_item = new JObject();
 								set_item["item"] = SourceName;
 								set_item["visible"] = false;
-								if( st != null ) {
-									set_item["locked"] = st?.Locked;
-								}
-								_obs?.SetSceneItemProperties( set_item );
+								_obs?.SetSceneItemEnabled( st , _obs.GetSceneItemId( st , SourceName ) , false );
 							}
 						} catch( Exception ex ) {
 							if( InvokeRequired ) {
@@ -354,13 +345,11 @@ namespace TelopAssistants
 			this.obs_innter_retrycounter = 10;
 			// A fresh client is built for every connect, and its handlers are attached before
 			// Connect.
-			_obs = new OBSWebsocket();
-			_obs.Connected += onConnect;
-			_obs.Disconnected += onDisconnect;
-			// Requests wait at most 5 seconds.
-			_obs.WSTimeout = new System.TimeSpan( 0 , 0 , 5 );
-			_obs.Connected += _obs_Connected;
-			_obs.Connect( "ws://" + OBSAddr.Text + ":" + OBSPort.Value.ToString() , OBSPass.Text );
+			_obs = new OBSWebSokcet() { Address = "ws://" + OBSAddr.Text + ":" + OBSPort.Value.ToString() , Password = OBSPass.Text };
+			_obs.onConnected += () => onConnect( null , null );
+			_obs.onDisconnected += () => onDisconnect( null , null );
+			_obs.onConnected += () => _obs_Connected( null , null );
+			_obs.Connect();
 		}
 
 		//局所的接続できん時
@@ -404,10 +393,12 @@ namespace TelopAssistants
 			this.obs_innter_retrycounter = 0;
 			if( _obs != null ) {
 				OBSstatus.BackColor = System.Drawing.Color.Red;
-				// Unhook the retry handler before disconnecting, so a manual disconnect does not
-				// schedule a reconnect.
-				_obs.Disconnected -= Obs_Disconnected;
+				// Unhook the handlers, the retry one among them, before disconnecting, so a manual
+				// disconnect does not schedule a reconnect. Dispose stops this client's receive
+				// thread, which would otherwise read the next client's shared socket.
+				_obs.onDisconnected = null;
 				_obs.Disconnect();
+				_obs.Dispose();
 				_obs = null;
 			}
 		}
@@ -437,8 +428,10 @@ namespace TelopAssistants
 		}
 
 		private void _obs_Connected( object sender , EventArgs e ) {
+			// Raised on the receive thread: BeginInvoke lets it return and read the replies that
+			// obs_ListUpdate waits for.
 			if( InvokeRequired ) {
-				this.Invoke( ( Action ) ( () => {
+				this.BeginInvoke( ( Action ) ( () => {
 					_obs_Connected( sender , e );
 				} ) );
 				return;
@@ -447,7 +440,7 @@ namespace TelopAssistants
 			OBSstatus.BackColor = System.Drawing.Color.Aqua;
 			// The retry handler is attached only after a successful connect. A failed first
 			// attempt therefore triggers no retry; only a later drop does.
-			_obs.Disconnected += Obs_Disconnected;
+			_obs.onDisconnected += () => Obs_Disconnected( null , null );
 			this.obs_ListUpdate();
 		}
 
@@ -462,13 +455,10 @@ namespace TelopAssistants
 				return;
 			}
 			// Nothing is cleared when disconnected, so the old lists stay.
-			if( _obs != null && _obs.IsConnected ) {
-				List<OBSScene> scenes = _obs.ListScenes();
+			if( _obs != null && _obs.isConnected ) {
+				List<string> scenes = _obs.GetSceneList();
 
-				//OBSフィルター入れる
-				var srcL = _obs.GetSourcesList();
-
-				GetTransitionListInfo transitions = _obs.GetTransitionList();
+				List<string> transitions = _obs.GetSceneTransitionList();
 
 				// Source name maps to internal type and is rebuilt from scratch on each refresh. A
 				// source in several scenes keeps one key.
@@ -476,30 +466,30 @@ namespace TelopAssistants
 				List<string> OBS_sceneList = new List<string>();
 				List<string> OBS_sourceListTmp = new List<string>();
 				List<string> OBS_SceneItemListeee = new List<string>();
-				foreach( OBSScene oscene in scenes ) {
+				foreach( string oscene in scenes ) {
 					OBS_sourceListTmp.Clear();
-					if( !OBS_sceneList.Contains( oscene.Name ) ) {
-						OBS_sceneList.Add( oscene.Name );
+					if( !OBS_sceneList.Contains( oscene ) ) {
+						OBS_sceneList.Add( oscene );
 					}
-					foreach( SceneItem orow in oscene.Items ) {
+					foreach( OBSWebSokcet.SourceItem orow in _obs.GetSceneItemList( oscene ) ) {
 						// Sources are de-duplicated within one scene only, and each is followed by
 						// its filters.
 						if( !OBS_sourceListTmp.Contains( orow.SourceName ) ) {
 							OBS_sourceListTmp.Add( orow.SourceName );
-							OBS_sourceList[ orow.SourceName ] = orow.InternalType;
+							OBS_sourceList[ orow.SourceName ] = orow.SourceType;
 
 							//OBSフィルター入れる
-							foreach (FilterSettings oftr in _obs.GetSourceFilters(orow.SourceName)) {
-								var txt =(orow.SourceName + ">" + oftr.Name);
+							foreach (string oftr in _obs.GetSourceFilterList(orow.SourceName)) {
+								var txt =(orow.SourceName + ">" + oftr);
 								OBS_sourceListTmp.Add( txt );
-								OBS_sourceList[ txt ] = "*filter|"+orow.SourceName + "|" + oftr.Name;
+								OBS_sourceList[ txt ] = "*filter|"+orow.SourceName + "|" + oftr;
 							}
 						}
 					}
 					OBS_sourceListTmp.Sort();
 					// Each scene's sorted items follow a "■Scene" header row. The header is only a
 					// visual separator in the combo list and is not a key in OBS_sourceList.
-					OBS_SceneItemListeee.Add( "■" + oscene.Name + "＿＿＿＿＿＿＿＿＿＿" );
+					OBS_SceneItemListeee.Add( "■" + oscene + "＿＿＿＿＿＿＿＿＿＿" );
 					OBS_SceneItemListeee.AddRange( OBS_sourceListTmp );
 				}
 				OBS_sceneList.Sort();
@@ -517,8 +507,8 @@ namespace TelopAssistants
 				SceneTransition.Items.Clear();
 				// Index 0 is a placeholder, as in the scene list.
 				SceneTransition.Items.Add( "-------------" );
-				foreach( TransitionSettings orow in transitions.Transitions ) {
-					SceneTransition.Items.Add( orow.Name );
+				foreach( string orow in transitions ) {
+					SceneTransition.Items.Add( orow );
 				}
 
 			}
@@ -527,7 +517,7 @@ namespace TelopAssistants
 		//OBSのシーン変更
 		public void Change_OBSScene( string SceneName ) {
 			try {
-				if( _obs != null && _obs.IsConnected ) {
+				if( _obs != null && _obs.isConnected ) {
 					_obs.SetCurrentScene( SceneName );
 				}
 			} catch( Exception ex ) {
@@ -544,8 +534,8 @@ namespace TelopAssistants
 		//シーントランジションの変更
 		public void Change_OBSTransition( string TransitionName ) {
 			try {
-				if( _obs != null && _obs.IsConnected ) {
-					_obs.SetCurrentTransition( TransitionName );
+				if( _obs != null && _obs.isConnected ) {
+					_obs.SetCurrentSceneTransition( TransitionName );
 				}
 			} catch( Exception ex ) {
 				if( InvokeRequired ) {

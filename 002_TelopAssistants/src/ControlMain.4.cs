@@ -1,6 +1,6 @@
 using Machan_CommonLib;
 using Newtonsoft.Json.Linq;
-using OBSWebsocketDotNet;
+using OBSWSNeo;
 using Rug.Osc;
 using System;
 using System.Collections.Generic;
@@ -22,60 +22,6 @@ using static TelopAssistants.ControlMain;
 
 namespace TelopAssistants {
     public partial class ControlMain : MetroForm {
-        public HttpServer.HttpListener WebServer_Inner;
-        private Button[] QuickButtonList;
-        private CheckBox AutoConnect_OSC;
-        private CheckBox AutoConnect_OBS;
-        private ToolStripStatusLabel VersionLabel;
-        private ListView MainMenu;
-        private DataGridView DataSetEditor;
-        private DataGridView SequenceEditor;
-        private Panel DatasetEditorPanel;
-        private OpenFileDialog openFileDialog_Image;
-        public NumericUpDown HttpInterfacePort;
-        private CheckBox HttpInterface;
-        private ToolStripStatusLabel HTTPstatus;
-        private Button Quick_Data_Fwd;
-        private Button Quick_Data_Rev;
-        private OpenFileDialog openFileDialog_Media;
-        private ListBox PluginApp;
-        private DataGridViewCheckBoxColumn Visible;
-        private ListBox DataSetList;
-        private ComboBox SelectDataSet;
-        private ListBox SequenceList;
-        private System.Windows.Forms.Timer FlashTimer;
-        private Button SelectBaseDir;
-        private ListBox LogList;
-        private DataGridViewCheckBoxColumn Enabled;
-        private object no_Update;
-
-        /// <summary>
-        /// Maps source name to source type. The editor grid and check_source read from it.
-        /// </summary>
-        public Dictionary<string, string> OBS_sourceList = new Dictionary<string, string>();
-
-        /// <summary>
-        /// Rule_DataSet, Rule_DataSetName, Rule_DataSetScene and Rule_DataSetTransition are
-        /// parallel lists indexed by set. They must keep the same count and order, as
-        /// DataSetUp_Click moves all four together. They start with one set of ten entries.
-        /// </summary>
-        public List<List<DataSet>> Rule_DataSet = new List<List<DataSet>> {
-            new List<DataSet> { new DataSet(), new DataSet(), new DataSet(), new DataSet(), new DataSet(), new DataSet(), new DataSet(), new DataSet(), new DataSet(), new DataSet() }
-        };
-        public List<string> Rule_DataSetName = new List<string> { "new-dataset" };
-        public List<string> Rule_DataSetScene = new List<string> { "" };
-        public List<string> Rule_DataSetTransition = new List<string> { "" };
-        public List<SequenceMainFrame> Rule_SequenceFrame = new List<SequenceMainFrame> { new SequenceMainFrame() };
-
-        /// <summary>
-        /// Fallbacks used by send, set_direct and run_sequence when neither a position nor a
-        /// matching name is given.
-        /// </summary>
-        private int lastDataSetList = 0;
-        private int lastSequenceList = 0;
-
-        public string HttpDocRoot_Path;
-
         private void DataSetEditor_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e) {
             try {
                 // Column 1 holds the source name and column 4 the file name. A source not in

@@ -11,7 +11,7 @@ using Rug.Osc;
 using System.Diagnostics;
 using System.Net.Sockets;
 using System.Runtime.Serialization.Json;
-using OBSWebsocketDotNet;
+using OBSWSNeo;
 using Newtonsoft.Json.Linq;
 using Hnx8.ReadJEnc;
 using MetroFramework;

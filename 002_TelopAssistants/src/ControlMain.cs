@@ -1,9 +1,7 @@
 using HttpServer;
-using Machan.Shared.Interface;
 using MetroFramework.Forms;
 using Newtonsoft.Json;
-using OBSWebsocketDotNet;
-using OBSWebsocketDotNet.Types.Events;
+using OBSWSNeo;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -21,14 +19,13 @@ using static TelopAssistants.Properties.Resources;
 
 namespace TelopAssistants {
     public partial class ControlMain : MetroForm {
-        public OBSWebsocket _obs;
+        public OBSWebSokcet _obs;
         private bool isLoaded;
         private bool isUpdating;
         public HttpServer.HttpListener WebServer_Inner;
         private Button[] QuickButtonList;
         private Color[] QuickButtonColor;
         private bool MoudeDowned;
-        private IContainer components;
         public NumericUpDown VMCPort;
         private TextBox VMCSendIP;
         private Label label173;
