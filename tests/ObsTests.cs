@@ -1,0 +1,108 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Tests
+{
+    public class ObsTests
+    {
+        private static Color Status(App app)
+        {
+            return App.On(() => app.Get<ToolStripStatusLabel>("OBSstatus").BackColor);
+        }
+
+        private static App Connected(Obs obs)
+        {
+            var app = new App(s => { s.OBSPort = obs.Port; s.OBSPass = Obs.Password; });
+            app.Page(1);
+            app.Click("btn_OBSConnect_Click");
+            Assert.True(App.WaitUntil(() => Status(app) == Color.Aqua), "not connected " + string.Join("|", obs.Lines) + string.Join("|", app.Log()));
+            Assert.True(App.WaitUntil(() => App.On(() => app.Get<ComboBox>("SceneTransition").Items.Count) > 0), "lists not filled");
+            return app;
+        }
+
+        [Fact]
+        public void ConnectFillsListsReconnectsAfterADropAndDisconnects()
+        {
+            using (var obs = new Obs())
+            using (var app = Connected(obs))
+            {
+                App.On(() =>
+                {
+                    Assert.Equal(new[] { "-------------", "Break", "本番" }, app.Get<ComboBox>("SceneSelect").Items.Cast<string>());
+                    Assert.Equal(new[] { "-------------", "Fade", "Cut" }, app.Get<ComboBox>("SceneTransition").Items.Cast<string>());
+                    var sources = ((DataGridViewComboBoxColumn)app.Get<DataGridView>("DataSetEditor").Columns[1]).Items.Cast<string>().ToList();
+                    Assert.Equal("■本番＿＿＿＿＿＿＿＿＿＿", sources[0]);
+                    Assert.Contains("テロップ>Blur", sources);
+                    Assert.Contains("Logo>Color", sources);
+                    Assert.Equal("■Break＿＿＿＿＿＿＿＿＿＿", sources[sources.Count - 2]);
+                    Assert.Equal("Name", sources[sources.Count - 1]);
+                });
+                obs.Forget();
+                obs.CloseConnections();
+                Assert.True(obs.WaitFor("client identified"), "no reconnect");
+                Assert.True(App.WaitUntil(() => Status(app) == Color.Aqua));
+                app.Click("btn_OBSDisConnect_Click");
+                Assert.Equal(Color.Red, Status(app));
+                Assert.True(obs.WaitFor("client disconnected"));
+            }
+        }
+
+        [Fact]
+        public void AcceptSendsTransitionSceneThenEachRow()
+        {
+            string media = Path.Combine(Path.GetTempPath(), "telop-media");
+            Directory.CreateDirectory(media);
+            using (var obs = new Obs())
+            using (var app = Connected(obs))
+            {
+                TelopAssistants.Properties.Settings.Default.SelectBaseDir = media;
+                int index = app.AddDataSet("Show",
+                    new object[] { true, "テロップ", "", true, "At %TIME% on %DATE%%PARAM%" },
+                    new object[] { true, "Logo", "", true, "logo.png" },
+                    new object[] { true, "Clip", "", true, "/videos/clip.mp4" },
+                    new object[] { true, "Page", "", true, "https://example.org/page" },
+                    new object[] { true, "テロップ>Blur", "", true, "" },
+                    new object[] { true, "Name", "", false, "" });
+                App.On(() =>
+                {
+                    app.Get<ListBox>("DataSetList").SelectedIndex = index;
+                    app.Get<ComboBox>("SceneSelect").Text = "本番";
+                    app.Get<ComboBox>("SceneTransition").Text = "Cut";
+                });
+                obs.Forget();
+                app.Click("AcceptKey_Click");
+                Assert.True(obs.WaitFor("sceneItemId\":2,\"sceneItemEnabled\":false"), string.Join("\n", obs.Lines));
+                var lines = obs.Lines.ToList();
+                Func<string, int> at = text => lines.FindIndex(line => line.Contains(text));
+                Assert.InRange(at("request SetCurrentSceneTransition {\"transitionName\":\"Cut\"}"), 0, at("request SetCurrentProgramScene {\"sceneName\":\"本番\"}") - 1);
+                Assert.InRange(at("request SetCurrentProgramScene"), 0, at("changed $.inputs.テロップ.text") - 1);
+                Assert.Contains(lines, line => line.Contains("changed $.inputs.テロップ.text = \"At " + DateTime.Now.ToString("t") + " on " + DateTime.Now.ToString("d") + "\""));
+                Assert.Contains(lines, line => line.Contains("changed $.inputs.Logo.file = \"" + Path.Combine(media, "logo.png") + "\""));
+                Assert.Contains(lines, line => line.Contains("changed $.inputs.Clip.local_file = \"/videos/clip.mp4\""));
+                Assert.Contains(lines, line => line.Contains("changed $.inputs.Clip.file = \"/videos/clip.mp4\""));
+                Assert.Contains(lines, line => line.Contains("changed $.inputs.Page.url = \"https://example.org/page\""));
+                Assert.Contains(lines, line => line.Contains("changed $.filters.テロップ[0].filterEnabled = true"));
+                Assert.Contains(lines, line => line.Contains("request SetSceneItemEnabled {\"sceneName\":\"本番\",\"sceneItemId\":1,\"sceneItemEnabled\":true}"));
+                obs.Forget();
+                app.Call("SendDataset", index, " for Guest");
+                Assert.True(obs.WaitFor("for Guest\""));
+            }
+        }
+
+        [Fact]
+        public void WrongPasswordLeavesTheStatusRed()
+        {
+            using (var obs = new Obs())
+            using (var app = new App(s => { s.OBSPort = obs.Port; s.OBSPass = "wrong"; }))
+            {
+                app.Click("btn_OBSConnect_Click");
+                Assert.True(obs.WaitFor("identify refused"));
+                Assert.False(App.WaitUntil(() => Status(app) != Color.Red, 1500));
+            }
+        }
+    }
+}
