@@ -26,7 +26,10 @@ namespace Tests
                 app.AddDataSet("C", Row("Caption", "c"));
                 Select(app, 0);
                 app.Click("DataSetDuplicate_Menu_Click");
-                Assert.Equal(new[] { "A", "A", "B", "C" }, Names(app));
+                app.Click("DataSetDuplicate_Menu_Click");
+                Assert.Equal(new[] { "A", "A", "A", "B", "C" }, Names(app));
+                Select(app, 1);
+                app.Click("TagLine_Del_Click");
                 Select(app, 1);
                 app.Click("TagLine_Del_Click");
                 Select(app, 2);

@@ -160,6 +160,31 @@ namespace Tests
         }
 
         /// <summary>
+        /// Adds a sequence through the Add button, selects it and fills its steps (enable, mode
+        /// 0 relative or 1 clock, time, data set or ◆sequence, param), then stores them by
+        /// selecting nothing.
+        /// </summary>
+        public int AddSequence(string name, bool loop, params object[][] steps)
+        {
+            return On(() =>
+            {
+                Click("SequenceAdd_Click");
+                var list = Get<ListBox>("SequenceList");
+                list.SelectedIndex = list.Items.Count - 1;
+                Get<TextBox>("SequenceName").Text = name;
+                Get<CheckBox>("EnableSequence").Checked = true;
+                Get<CheckBox>("loopSequence").Checked = loop;
+                var editor = Get<DataGridView>("SequenceEditor");
+                foreach (var step in steps)
+                {
+                    editor.Rows.Add(step[0], ((DataGridViewComboBoxColumn)editor.Columns[1]).Items[(int)step[1]], step[2], step[3], step[4]);
+                }
+                list.SelectedIndex = -1;
+                return list.Items.Count - 1;
+            });
+        }
+
+        /// <summary>
         /// Starts work that opens a modal window on the UI thread, answers that window once it is
         /// shown, and returns what the work returned after the window closed.
         /// </summary>

@@ -156,6 +156,7 @@ namespace TelopAssistants
                 Rule_DataSetName.Insert(DataSetList.SelectedIndex, ListUtil.DeepClone(Rule_DataSetName[DataSetList.SelectedIndex]));
                 Rule_DataSetScene.Insert(DataSetList.SelectedIndex, ListUtil.DeepClone(Rule_DataSetScene[DataSetList.SelectedIndex]));
                 Rule_DataSetTransition.Insert(DataSetList.SelectedIndex, ListUtil.DeepClone(Rule_DataSetTransition[DataSetList.SelectedIndex]));
+                SelectDataSet.Items.Insert(DataSetList.SelectedIndex, DataSetList.Items[DataSetList.SelectedIndex].ToString());
 
                 DataSetList.Items.Insert(DataSetList.SelectedIndex, DataSetList.Items[DataSetList.SelectedIndex].ToString());
             }
@@ -475,7 +476,7 @@ namespace TelopAssistants
                     }
                     // TimeSpan.ToString gives hh:mm:ss for times under a day, which the HH:mm:ss
                     // parse reads back. 90 seconds shows as 00:01:30.
-                    SequenceEditor.Rows.Add(rs[i].enable, rs[i].expression_mode, rs[i].time.ToString(), rs[i].runSourceName, rs[i].Param);
+                    SequenceEditor.Rows.Add(rs[i].enable, ((DataGridViewComboBoxColumn)SequenceEditor.Columns[1]).Items[rs[i].expression_mode], rs[i].time.ToString(), rs[i].runSourceName, rs[i].Param);
                 }
                 lastSequenceList = SequenceList.SelectedIndex;
                 SequenceListNo.Text = "No." + (SequenceList.SelectedIndex + 1).ToString();

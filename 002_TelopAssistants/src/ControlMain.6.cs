@@ -95,6 +95,7 @@ namespace TelopAssistants
                 // goes in at the selected index and the original moves down one.
                 Rule_SequenceSet.Insert(SequenceList.SelectedIndex, ListUtil.DeepClone<List<SequenceSet>>(Rule_SequenceSet[SequenceList.SelectedIndex]));
                 Rule_SequenceFrame.Insert(SequenceList.SelectedIndex, ListUtil.DeepClone<SequenceMainFrame>(Rule_SequenceFrame[SequenceList.SelectedIndex]));
+                SelectSequence.Items.Insert(SequenceList.SelectedIndex, Rule_SequenceFrame[SequenceList.SelectedIndex].Name);
                 // Reads the name from the frame just inserted, which is the clone and carries the
                 // same name.
                 SequenceList.Items.Insert(SequenceList.SelectedIndex, Rule_SequenceFrame[SequenceList.SelectedIndex].Name.ToString());

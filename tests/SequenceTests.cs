@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using TelopAssistants;
+using Xunit;
+
+namespace Tests
+{
+    public class SequenceTests
+    {
+        private static object[] Step(string target, string time = "00:00:01", int mode = 0, string param = "") => new object[] { true, mode, time, target, param };
+
+        private static string[] Names(App app) => App.On(() => app.Get<ListBox>("SequenceList").Items.Cast<string>().ToArray());
+
+        private static void Select(App app, int index) => App.On(() => app.Get<ListBox>("SequenceList").SelectedIndex = index);
+
+        private static int Sent(App app, string source) => app.Log().Count(line => line == "Request-Dataset," + source);
+
+        private static App WithDataSets(Action<TelopAssistants.Properties.Settings> settings = null)
+        {
+            var app = new App(settings);
+            app.Page(1);
+            app.AddDataSet("A", new object[] { true, "SrcA", "", true, "a %PARAM%" });
+            app.AddDataSet("B", new object[] { true, "SrcB", "", true, "b" });
+            app.Page(2);
+            return app;
+        }
+
+        [Fact]
+        public void SequencesAreAddedDuplicatedDeletedMovedAndTimedThroughTheInputDialog()
+        {
+            using (var app = WithDataSets())
+            {
+                app.AddSequence("One", false, Step("A"));
+                app.AddSequence("Two", true, Step("B"));
+                Select(app, 0);
+                app.Click("SeqDuplicate_Menu_Click");
+                Assert.Equal(new[] { "One", "One", "Two" }, Names(app));
+                Select(app, 1);
+                app.Click("SequenceDel_Click");
+                Select(app, 1);
+                app.Click("SequenceUp_Click");
+                Assert.Equal(new[] { "Two", "One" }, Names(app));
+                app.Click("SequenceDown_Click");
+                Assert.Equal(new[] { "One", "Two" }, Names(app));
+                Select(app, 1);
+                var editor = app.Get<DataGridView>("SequenceEditor");
+                App.Modal(() => { app.Call("SequenceEditor_CellBeginEdit", editor, new DataGridViewCellCancelEventArgs(2, 0)); return null; }, dialog =>
+                {
+                    ((InputDialog)dialog).ValueT.Text = "+000130000";
+                    dialog.AcceptButton.PerformClick();
+                });
+                Select(app, -1);
+                var frames = app.Get<List<ControlMain.SequenceMainFrame>>("Rule_SequenceFrame");
+                Assert.Equal(new[] { false, true }, frames.Select(frame => frame.loopMode));
+                Assert.Equal(TimeSpan.FromSeconds(90), app.Get<List<List<ControlMain.SequenceSet>>>("Rule_SequenceSet")[1][0].time);
+            }
+        }
+
+        [Fact]
+        public void ASequenceSendsItsStepsAndNestedSequencesThenStops()
+        {
+            using (var app = WithDataSets())
+            {
+                app.AddSequence("Inner", false, Step("B"));
+                int outer = app.AddSequence("Outer", false, Step("A", param: "first"), Step("◆Inner"));
+                var frames = app.Get<List<ControlMain.SequenceMainFrame>>("Rule_SequenceFrame");
+                Select(app, outer);
+                app.Click("SequenceRun_Click");
+                Assert.True(App.WaitUntil(() => frames[outer].isRunning));
+                Assert.True(App.WaitUntil(() => Sent(app, "SrcB") == 1));
+                Assert.Equal(1, Sent(app, "SrcA"));
+                Assert.True(App.WaitUntil(() => !frames[outer].isRunning && !frames[0].isRunning));
+                Assert.Equal(1, Sent(app, "SrcA"));
+            }
+        }
+
+        [Fact]
+        public void ALoopRunsUntilStoppedAndOneAtATimeStopsTheOthers()
+        {
+            using (var app = WithDataSets(s => s.RunSequenceLimitOne = true))
+            {
+                int loop = app.AddSequence("Loop", true, Step("A"));
+                int other = app.AddSequence("Other", false, Step("B", "00:00:05"));
+                var frames = app.Get<List<ControlMain.SequenceMainFrame>>("Rule_SequenceFrame");
+                Select(app, loop);
+                app.Click("SequenceRun_Click");
+                Assert.True(App.WaitUntil(() => Sent(app, "SrcA") >= 3, 10000));
+                app.Click("SequenceRun_Click");
+                Assert.True(App.WaitUntil(() => !frames[loop].isRunning));
+                int sent = Sent(app, "SrcA");
+                System.Threading.Thread.Sleep(1500);
+                Assert.Equal(sent, Sent(app, "SrcA"));
+
+                app.Click("SequenceRun_Click");
+                Assert.True(App.WaitUntil(() => Sent(app, "SrcA") > sent));
+                app.Call("RunSequence", other, "", true);
+                Assert.False(frames[loop].isRunning);
+                Assert.True(frames[other].isRunning);
+            }
+        }
+
+        [Fact]
+        public void AClockStepFiresAtItsTimeOfDayAndKeepsItsMode()
+        {
+            using (var app = WithDataSets())
+            {
+                string at = DateTime.Now.AddSeconds(3).ToString("HH:mm:ss");
+                int clock = app.AddSequence("Clock", false, Step("B", at, 1));
+                Select(app, clock);
+                Select(app, -1);
+                Assert.Equal(1, app.Get<List<List<ControlMain.SequenceSet>>>("Rule_SequenceSet")[clock][0].expression_mode);
+                app.Call("RunSequence", clock, "", false);
+                Assert.False(App.WaitUntil(() => Sent(app, "SrcB") > 0, 1500));
+                Assert.True(App.WaitUntil(() => Sent(app, "SrcB") == 1, 6000));
+            }
+        }
+    }
+}
