@@ -219,8 +219,12 @@ namespace Tests
             return port;
         }
 
+        /// <summary>
+        /// Disconnects OBS first: its socket is shared by every client in the process.
+        /// </summary>
         public void Dispose()
         {
+            Click("btn_OBSDisConnect_Click");
             On(() => Form.Close());
         }
     }

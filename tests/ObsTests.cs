@@ -19,7 +19,7 @@ namespace Tests
             var app = new App(s => { s.OBSPort = obs.Port; s.OBSPass = Obs.Password; });
             app.Page(1);
             app.Click("btn_OBSConnect_Click");
-            Assert.True(App.WaitUntil(() => Status(app) == Color.Aqua), "not connected " + string.Join("|", obs.Lines) + string.Join("|", app.Log()));
+            Assert.True(App.WaitUntil(() => Status(app) == Color.Aqua), "not connected");
             Assert.True(App.WaitUntil(() => App.On(() => app.Get<ComboBox>("SceneTransition").Items.Count) > 0), "lists not filled");
             return app;
         }
@@ -101,7 +101,8 @@ namespace Tests
             {
                 app.Click("btn_OBSConnect_Click");
                 Assert.True(obs.WaitFor("identify refused"));
-                Assert.False(App.WaitUntil(() => Status(app) != Color.Red, 1500));
+                Assert.True(App.WaitUntil(() => Status(app) == Color.Red));
+                Assert.False(App.WaitUntil(() => Status(app) != Color.Red, 1000));
             }
         }
     }
