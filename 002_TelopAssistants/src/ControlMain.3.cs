@@ -211,7 +211,7 @@ namespace TelopAssistants
                     // Quick button tags encode their target by sign: a positive value is a 1-based
                     // data set number (3 shows Rule_DataSetName[2]), a negative value is a 1-based
                     // sequence number (-2 shows Rule_SequenceFrame[1]), and 0 means unassigned.
-                    if (pos != 0 && pos < DataSetList.Items.Count && pos >= -SequenceList.Items.Count)
+                    if (pos != 0 && pos <= DataSetList.Items.Count && pos >= -SequenceList.Items.Count)
                     {
                         QuickButtonList[i].Tag = pos;
                         if (pos < 0)
@@ -312,9 +312,9 @@ namespace TelopAssistants
                 SelectDataSet.Items.RemoveAt(index);
                 for(int i = 0;i < QuickButtonList.Length; i++)
                 {
-                    if (index == (int)QuickButtonList[i].Tag)
+                    if (index + 1 == (int)QuickButtonList[i].Tag)
                     {
-                        QuickButtonList[i].Tag = -1;
+                        QuickButtonList[i].Tag = 0;
                         QuickButtonList[i].Text = "";
                         QuickButtonList[i].BackColor = Color.Transparent;
                     }
@@ -575,7 +575,7 @@ namespace TelopAssistants
             // クイックボタンクリア
             for (int i = 0; i < QuickButtonList.Length; i++)
             {
-                QuickButtonList[i].Tag = -1;
+                QuickButtonList[i].Tag = 0;
                 QuickButtonList[i].Text = "";
                 QuickButtonList[i].BackColor = Color.Gray;
                 QuickButtonColor[i] = Color.Gray;
@@ -674,9 +674,9 @@ namespace TelopAssistants
                                         // The first column also serves as the set's name.
                                         string strTitle = arraydata.Length > 0 ? arraydata[0] : "Data" + num;
                                         int sub = 1;
-                                        while (SequenceList.Items.IndexOf(strTitle) >= 0 && SequenceList.Items.IndexOf(strTitle) != lastSequenceList)
+                                        while (DataSetList.Items.IndexOf(strTitle) >= 0 && DataSetList.Items.IndexOf(strTitle) != lastDataSetList)
                                         {
-                                            strTitle = SequenceName.Text + "_" + sub;
+                                            strTitle = arraydata[0] + "_" + sub;
                                             sub += 1;
                                         }
                                         Rule_DataSetName.Add(strTitle);
@@ -742,7 +742,6 @@ namespace TelopAssistants
                                         for (int j = 0; j < header.Count; j++)
                                         {
                                             seq.enable = true;
-                                            seq.expression_mode = 0;
                                             seqMF.isRunning = false;
                                             seqMF.PlayPointer = 0;
                                             seqMF.enable = true;

@@ -704,11 +704,11 @@ namespace TelopAssistants {
                     // Tags are cast to int, so every quick button must carry a boxed int Tag. The
                     // continue statements make each tag change at most once.
                     if (selpos == (int)QuickButtonList[i].Tag) {
-                        QuickButtonList[i].Tag = (int)QuickButtonList[i].Tag - 1;
+                        QuickButtonList[i].Tag = (int)QuickButtonList[i].Tag + 1;
                         continue;
                     }
                     if (selpos + 1 == (int)QuickButtonList[i].Tag) {
-                        QuickButtonList[i].Tag = (int)QuickButtonList[i].Tag + 1;
+                        QuickButtonList[i].Tag = (int)QuickButtonList[i].Tag - 1;
                         continue;
                     }
                 }
