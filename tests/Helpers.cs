@@ -190,11 +190,25 @@ namespace Tests
         /// </summary>
         public static object Modal(Func<object> work, Action<Form> answer)
         {
+            var (result, window) = Open(work);
+            On(() => answer(window));
+            return Finish(result);
+        }
+
+        /// <summary>
+        /// Starts work on the UI thread and returns it with the window it opens.
+        /// </summary>
+        public static (IAsyncResult, Form) Open(Func<object> work)
+        {
             var before = On(() => Application.OpenForms.Cast<Form>().ToList());
             var result = ui.BeginInvoke(work);
             Form window = null;
             Assert.True(WaitUntil(() => (window = On(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => !before.Contains(f) && f.Visible))) != null), "no window opened");
-            On(() => answer(window));
+            return (result, window);
+        }
+
+        public static object Finish(IAsyncResult result)
+        {
             Assert.True(result.AsyncWaitHandle.WaitOne(10000), "the window stayed open");
             return ui.EndInvoke(result);
         }

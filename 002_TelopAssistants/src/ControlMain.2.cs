@@ -253,7 +253,7 @@ namespace TelopAssistants
 						if( message.Count >= 1 ) {
 							if( message[ 0 ] is int ) {
 								int pos_int = ( int ) message[ 0 ];
-								if( pos_int < 0 || pos_int >= ( Rule_DataSet.Count ) ) {
+								if( pos_int < 0 || pos_int >= ( Rule_SequenceFrame.Count ) ) {
 									//pass
 								} else {
 									RunSequence( pos_int , "" , true );
@@ -265,7 +265,7 @@ namespace TelopAssistants
 								int pos_int = -1;
 								int pos_max = -1;
 								this.Invoke( ( Action ) ( () => {
-									pos_max = Rule_DataSet.Count;
+									pos_max = Rule_SequenceFrame.Count;
 									// A string argument selects a sequence by its list item text.
 									pos_int = SequenceList.Items.IndexOf(message[ 0 ]);
 								} ) );
