@@ -182,6 +182,7 @@ namespace Tests
             {
                 Directory.Delete(plugin, true);
                 Directory.Delete(beside, true);
+                File.Delete(Path.Combine(App.ConfigRoot, "secret.txt"));
             }
         }
     }
