@@ -56,6 +56,7 @@ namespace Tests
         {
             string media = Path.Combine(Path.GetTempPath(), "telop-media");
             Directory.CreateDirectory(media);
+            File.WriteAllText(Path.Combine(media, "logo.png"), "");
             using (var obs = new Obs())
             using (var app = Connected(obs))
             {
@@ -65,6 +66,7 @@ namespace Tests
                     new object[] { true, "Logo", "", true, "logo.png" },
                     new object[] { true, "Clip", "", true, "/videos/clip.mp4" },
                     new object[] { true, "Page", "", true, "https://example.org/page" },
+                    new object[] { true, "Page", "", true, "logo.png" },
                     new object[] { true, "テロップ>Blur", "", true, "" },
                     new object[] { true, "Name", "", false, "" });
                 App.On(() =>
@@ -85,11 +87,34 @@ namespace Tests
                 Assert.Contains(lines, line => line.Contains("changed $.inputs.Clip.local_file = \"/videos/clip.mp4\""));
                 Assert.Contains(lines, line => line.Contains("changed $.inputs.Clip.file = \"/videos/clip.mp4\""));
                 Assert.Contains(lines, line => line.Contains("changed $.inputs.Page.url = \"https://example.org/page\""));
+                Assert.Contains(lines, line => line.Contains("changed $.inputs.Page.local_file = \"" + Path.Combine(media, "logo.png") + "\""));
+                Assert.Contains(lines, line => line.Contains("changed $.inputs.Page.is_local_file = true"));
                 Assert.Contains(lines, line => line.Contains("changed $.filters.テロップ[0].filterEnabled = true"));
                 Assert.Contains(lines, line => line.Contains("request SetSceneItemEnabled {\"sceneName\":\"本番\",\"sceneItemId\":1,\"sceneItemEnabled\":true}"));
                 obs.Forget();
                 app.Call("SendDataset", index, " for Guest");
                 Assert.True(obs.WaitFor("for Guest\""));
+            }
+        }
+
+        [Fact]
+        public void BlankSourcesAreSkippedAndTextsGoToFilesInFileMode()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "telop-textfiles");
+            if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            Directory.CreateDirectory(dir);
+            using (var app = new App(s => { s.blankNoSend = true; s.UseOBSFileMode = true; s.OBSFileDir = dir; }))
+            {
+                app.Page(1);
+                int index = app.AddDataSet("Files",
+                    new object[] { true, "Caption", "caption", true, "First" },
+                    new object[] { true, "Title", "", true, "Second" },
+                    new object[] { true, "", "blank", true, "Skipped" });
+                app.Call("SendDataset", index, "");
+                Assert.Equal("First", File.ReadAllText(Path.Combine(dir, "caption.txt")));
+                Assert.Equal("Second", File.ReadAllText(Path.Combine(dir, "Title.txt")));
+                Assert.False(File.Exists(Path.Combine(dir, "blank.txt")));
+                Assert.Equal(2, app.Log().Count(line => line.StartsWith("ErrorOccupt,SendData1,Source-type not found:")));
             }
         }
 
