@@ -60,8 +60,11 @@ namespace Tests
                 Select(app, 0);
                 foreach (var (cursor, handler) in new[] { (0, "InsertLineD_Click"), (2, "SwapLineU_Click"), (0, "SwapLineD_Click"), (2, "DeleteLine_Click"), (0, "InsertLineU_Click"), (0, "InsertTag_Click") })
                 {
-                    app.Set("DataSetEditor_RowCursor", cursor);
-                    app.Click(handler);
+                    App.On(() =>
+                    {
+                        app.Set("DataSetEditor_RowCursor", cursor);
+                        app.Click(handler);
+                    });
                 }
                 App.On(() =>
                 {
