@@ -48,13 +48,13 @@ namespace Tests
                 var editor = app.Get<DataGridView>("SequenceEditor");
                 App.Modal(() => { app.Call("SequenceEditor_CellBeginEdit", editor, new DataGridViewCellCancelEventArgs(2, 0)); return null; }, dialog =>
                 {
-                    ((InputDialog)dialog).ValueT.Text = "+000130000";
+                    ((InputDialog)dialog).ValueT.Text = "+000130500";
                     dialog.AcceptButton.PerformClick();
                 });
                 Select(app, -1);
                 var frames = app.Get<List<ControlMain.SequenceMainFrame>>("Rule_SequenceFrame");
                 Assert.Equal(new[] { false, true }, frames.Select(frame => frame.loopMode));
-                Assert.Equal(TimeSpan.FromSeconds(90), app.Get<List<List<ControlMain.SequenceSet>>>("Rule_SequenceSet")[1][0].time);
+                Assert.Equal(TimeSpan.FromSeconds(90.5), app.Get<List<List<ControlMain.SequenceSet>>>("Rule_SequenceSet")[1][0].time);
             }
         }
 
@@ -64,7 +64,7 @@ namespace Tests
             using (var app = WithDataSets())
             {
                 app.AddSequence("Inner", false, Step("B"));
-                int outer = app.AddSequence("Outer", false, Step("A", param: "first"), Step("◆Inner"));
+                int outer = app.AddSequence("Outer", false, Step("A", param: "first"), new object[] { false, 0, "00:00:01", "A", "" }, Step("◆Inner"));
                 var frames = app.Get<List<ControlMain.SequenceMainFrame>>("Rule_SequenceFrame");
                 Select(app, outer);
                 app.Click("SequenceRun_Click");
@@ -81,17 +81,19 @@ namespace Tests
         {
             using (var app = WithDataSets(s => s.RunSequenceLimitOne = true))
             {
-                int loop = app.AddSequence("Loop", true, Step("A"));
+                int loop = app.AddSequence("Loop", true, Step("A"), Step("B", "00:00:02"));
                 int other = app.AddSequence("Other", false, Step("B", "00:00:05"));
                 var frames = app.Get<List<ControlMain.SequenceMainFrame>>("Rule_SequenceFrame");
                 Select(app, loop);
                 app.Click("SequenceRun_Click");
-                Assert.True(App.WaitUntil(() => Sent(app, "SrcA") >= 3, 10000));
+                Assert.True(App.WaitUntil(() => Sent(app, "SrcA") == 2, 10000));
+                // Stopped while B's step waits: B is not sent and the loop stays stopped.
+                System.Threading.Thread.Sleep(1000);
                 app.Click("SequenceRun_Click");
-                Assert.True(App.WaitUntil(() => !frames[loop].isRunning));
+                System.Threading.Thread.Sleep(2000);
+                Assert.False(frames[loop].isRunning);
                 int sent = Sent(app, "SrcA");
-                System.Threading.Thread.Sleep(1500);
-                Assert.Equal(sent, Sent(app, "SrcA"));
+                Assert.Equal(new[] { 2, 1 }, new[] { sent, Sent(app, "SrcB") });
 
                 app.Click("SequenceRun_Click");
                 Assert.True(App.WaitUntil(() => Sent(app, "SrcA") > sent));
@@ -107,13 +109,16 @@ namespace Tests
             using (var app = WithDataSets())
             {
                 string at = DateTime.Now.AddSeconds(3).ToString("HH:mm:ss");
-                int clock = app.AddSequence("Clock", false, Step("B", at, 1));
+                app.AddSequence("Inner", false, Step("B"));
+                int clock = app.AddSequence("Clock", false, Step("◆Inner", at, 1), Step("A"));
                 Select(app, clock);
                 Select(app, -1);
                 Assert.Equal(1, app.Get<List<List<ControlMain.SequenceSet>>>("Rule_SequenceSet")[clock][0].expression_mode);
                 app.Call("RunSequence", clock, "", false);
                 Assert.False(App.WaitUntil(() => Sent(app, "SrcB") > 0, 1500));
                 Assert.True(App.WaitUntil(() => Sent(app, "SrcB") == 1, 6000));
+                Assert.True(App.WaitUntil(() => !app.Get<List<ControlMain.SequenceMainFrame>>("Rule_SequenceFrame")[clock].isRunning));
+                Assert.Equal(new[] { 1, 1 }, new[] { Sent(app, "SrcA"), Sent(app, "SrcB") });
             }
         }
     }

@@ -401,16 +401,12 @@ namespace TelopAssistants
                                 mySequenceSet.expression_mode = RunMode >= 0 ? RunMode : 0;
                                 mySequenceSet.runSourceName = name;
                                 mySequenceSet.Param = param;
-                                DateTime dt;
-                                // Only HH:mm:ss is accepted. If parsing fails, dt stays
-                                // default(DateTime) and the step time becomes 00:00:00. "00:01:30"
-                                // gives 90 seconds.
-                                DateTime.TryParseExact(time, "HH:mm:ss"
-                                    , null
-                                    , System.Globalization.DateTimeStyles.AllowLeadingWhite
-                                    | System.Globalization.DateTimeStyles.AllowInnerWhite
-                                    , out dt);
-                                mySequenceSet.time = dt.TimeOfDay;
+                                TimeSpan dt;
+                                // The cell holds TimeSpan's own form, as its editor writes it. If
+                                // parsing fails, the step time becomes 00:00:00. "00:01:30" gives 90
+                                // seconds, "00:00:01.5000000" 1.5 seconds.
+                                TimeSpan.TryParse(time, System.Globalization.CultureInfo.InvariantCulture, out dt);
+                                mySequenceSet.time = dt;
 
                                 q.Add(mySequenceSet);
                             }
@@ -474,8 +470,8 @@ namespace TelopAssistants
                     {
                         ((DataGridViewComboBoxColumn)SequenceEditor.Columns[3]).Items.Add(rs[i].runSourceName);
                     }
-                    // TimeSpan.ToString gives hh:mm:ss for times under a day, which the HH:mm:ss
-                    // parse reads back. 90 seconds shows as 00:01:30.
+                    // TimeSpan.ToString gives [-]hh:mm:ss[.fffffff] for times under a day, which the
+                    // TimeSpan parse reads back. 90 seconds shows as 00:01:30.
                     SequenceEditor.Rows.Add(rs[i].enable, ((DataGridViewComboBoxColumn)SequenceEditor.Columns[1]).Items[rs[i].expression_mode], rs[i].time.ToString(), rs[i].runSourceName, rs[i].Param);
                 }
                 lastSequenceList = SequenceList.SelectedIndex;
@@ -613,6 +609,8 @@ namespace TelopAssistants
                                         {
                                             Task.Delay((int)seqSet[nowRow].time.TotalMilliseconds - 500).Wait();
                                         }
+                                        // A run stopped during the wait sends nothing more.
+                                        if (!f.isRunning) continue;
 
                                         // Invoke runs on the UI thread and blocks until it is
                                         // done. So nowRow stays fixed inside the closure, and
@@ -654,12 +652,12 @@ namespace TelopAssistants
                                                 }
                                             }
 
-                                            // After the last row the run carries on only in loop
-                                            // mode. The next pass then sees isRunning false and
-                                            // exits.
+                                            // After the last row a running sequence carries on only
+                                            // in loop mode. The next pass then sees isRunning false
+                                            // and exits.
                                             if (nowRow >= seqSet.Count - 1)
                                             {
-                                                f.isRunning = f.loopMode;
+                                                f.isRunning &= f.loopMode;
                                             }
                                             f.PlayPointer++;
                                         }));
@@ -706,15 +704,19 @@ namespace TelopAssistants
                                                             ? f.Param : seqSet[nowRow].Param
                                                             );
                                                     }
-                                                    if (nowRow >= seqSet.Count - 1)
-                                                    {
-                                                        f.isRunning = f.loopMode;
-                                                    }
-                                                    f.PlayPointer++;
                                                 }
+                                                if (nowRow >= seqSet.Count - 1)
+                                                {
+                                                    f.isRunning &= f.loopMode;
+                                                }
+                                                f.PlayPointer++;
                                             }));
                                         }
                                     }
+                                }
+                                else
+                                {
+                                    f.PlayPointer++;
                                 }
                             }
                             else
