@@ -58,7 +58,7 @@ namespace Tests
                     app.Get<ComboBox>("SceneTransition").Items.AddRange(new object[] { "Fade", "Cut" });
                 });
                 Select(app, 0);
-                foreach (var (cursor, handler) in new[] { (0, "InsertLineD_Click"), (2, "SwapLineU_Click"), (0, "SwapLineD_Click"), (2, "DeleteLine_Click"), (0, "InsertLineU_Click"), (0, "InsertTag_Click") })
+                foreach (var (cursor, handler) in new[] { (0, "InsertLineD_Click"), (2, "SwapLineU_Click"), (0, "SwapLineD_Click"), (2, "DeleteLine_Click"), (0, "InsertLineU_Click"), (2, "SwapLineD_Click"), (0, "InsertTag_Click") })
                 {
                     App.On(() =>
                     {

@@ -112,6 +112,7 @@ namespace Tests
             On(() =>
             {
                 var menu = Get<ListView>("MainMenu");
+                menu.Focus();
                 menu.FocusedItem = menu.Items[entry];
                 menu.Items[entry].Selected = true;
             });

@@ -27,7 +27,11 @@ namespace Tests
                     string pages = App.On(() => string.Join(" ", app.Get<TabControl>("MenuTab").TabPages.Cast<TabPage>().Select(p => p.Name)));
                     Assert.Equal(expected[entry], pages);
                 }
+                // Each editor stays hidden until something is selected.
+                app.Page(2);
+                Assert.False(App.On(() => app.Get<Panel>("SequenceEditorPanel").Visible));
                 app.Page(1);
+                Assert.False(App.On(() => app.Get<Panel>("DatasetEditorPanel").Visible));
                 app.AddDataSet("Opening", new object[] { true, "Caption", "", true, "Hello" });
             }
             Assert.Contains("Opening", File.ReadAllText(Path.Combine(App.ConfigRoot, "dataset.dat")));

@@ -37,11 +37,17 @@ namespace Tests
             {
                 app.Page(2);
                 int sequence = app.AddSequence("Seq", false, new object[] { true, 0, "00:00:03", "A", "" });
-                app.Click("tabQuick_Enter");
+                var page = app.Get<TabPage>("tab_Quick");
+                App.On(() => app.Get<TabControl>("MenuTab").SelectedTab = app.Get<TabPage>("tab_WritePanel"));
+                app.Call("tabQuick_Enter", page, EventArgs.Empty);
                 App.On(() =>
                 {
                     app.Get<CheckBox>("GoRegist").Checked = true;
+                    app.Get<ComboBox>("SelectDataSet").Focus();
                     app.Get<ComboBox>("SelectDataSet").SelectedIndex = 3;
+                    // Mono raises Enter again when a button in the page is clicked, the focus
+                    // still in the combo.
+                    app.Call("tabQuick_Enter", page, EventArgs.Empty);
                 });
                 Assert.Equal("Registration mode", App.On(() => app.Get<CheckBox>("GoRegist").Text));
                 app.Call("Quick01_Click", Quick(app, 1), EventArgs.Empty);
@@ -91,6 +97,8 @@ namespace Tests
                 Select(app, 1);
                 app.Click("TagLine_Del_Click");
                 Assert.Equal(new object[] { 0, "", null }, new object[] { App.On(() => Quick(app, 1).Tag), App.On(() => Quick(app, 1).Text), Run(app, 1) });
+                Select(app, 0);
+                app.Click("DataSetDuplicate_Menu_Click");
                 Assert.Equal(new[] { "Request-Dataset,SrcB", "Request-Dataset,SrcC" }, new[] { 2, 3 }.Select(number => Run(app, number)));
 
                 app.Click("btn_DataClear_Click");

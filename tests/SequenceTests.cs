@@ -34,6 +34,8 @@ namespace Tests
             {
                 app.AddSequence("One", false, Step("A"));
                 app.AddSequence("Two", true, Step("B"));
+                Select(app, 1);
+                app.Click("Sequence_Add_Panel_Click");
                 Select(app, 0);
                 app.Click("SeqDuplicate_Menu_Click");
                 Assert.Equal(new[] { "One", "One", "Two" }, Names(app));
@@ -51,7 +53,14 @@ namespace Tests
                     ((InputDialog)dialog).ValueT.Text = "+000130500";
                     dialog.AcceptButton.PerformClick();
                 });
+                App.On(() =>
+                {
+                    app.Set("SequenceEditor_RowCursor", 0);
+                    app.Click("MoveSeqLineD_Click");
+                });
                 Select(app, -1);
+                int button = (int)App.On(() => app.Get<Button>("Quick01").Tag);
+                Assert.Equal("Two", Names(app)[-button - 1]);
                 var frames = app.Get<List<ControlMain.SequenceMainFrame>>("Rule_SequenceFrame");
                 Assert.Equal(new[] { false, true }, frames.Select(frame => frame.loopMode));
                 Assert.Equal(TimeSpan.FromSeconds(90.5), app.Get<List<List<ControlMain.SequenceSet>>>("Rule_SequenceSet")[1][0].time);

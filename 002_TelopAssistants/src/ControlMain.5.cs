@@ -113,7 +113,7 @@ namespace TelopAssistants
         private void SwapLineD_Click(object sender, EventArgs e)
         {
             var idx = DataSetEditor_RowCursor;
-            if (idx > -1 && idx < DataSetEditor.Rows.Count - 1)
+            if (idx > -1 && idx < DataSetEditor.Rows.Count - 2)
             {
                 // The two inserts at idx + 2 turn A,B into A,B,B',A'. Removing idx twice leaves
                 // B',A'.
@@ -157,6 +157,14 @@ namespace TelopAssistants
                 Rule_DataSetScene.Insert(DataSetList.SelectedIndex, ListUtil.DeepClone(Rule_DataSetScene[DataSetList.SelectedIndex]));
                 Rule_DataSetTransition.Insert(DataSetList.SelectedIndex, ListUtil.DeepClone(Rule_DataSetTransition[DataSetList.SelectedIndex]));
                 SelectDataSet.Items.Insert(DataSetList.SelectedIndex, DataSetList.Items[DataSetList.SelectedIndex].ToString());
+                // Buttons on the original and the sets after it move down with them.
+                for (int i = 0; i < QuickButtonList.Length; i++)
+                {
+                    if (DataSetList.SelectedIndex < (int)QuickButtonList[i].Tag)
+                    {
+                        QuickButtonList[i].Tag = (int)QuickButtonList[i].Tag + 1;
+                    }
+                }
 
                 DataSetList.Items.Insert(DataSetList.SelectedIndex, DataSetList.Items[DataSetList.SelectedIndex].ToString());
             }
@@ -283,6 +291,9 @@ namespace TelopAssistants
 
         private void tabQuick_Enter(object sender, EventArgs e)
         {
+            // Under Mono a click inside the page can raise Enter again while the focus is already
+            // in it. The choices are only reset when the focus comes from outside.
+            if (((Control)sender).ContainsFocus) return;
             // Each combo gets a placeholder at index 0, which moves every real entry up by one.
             // The quick button Tag encoding depends on that offset.
             this.SelectDataSet.Items.Clear();
@@ -969,7 +980,7 @@ namespace TelopAssistants
         private void MoveSeqLineD_Click(object sender, EventArgs e)
         {
             var idx = SequenceEditor_RowCursor;
-            if (idx > -1 && idx < SequenceEditor.Rows.Count - 1)
+            if (idx > -1 && idx < SequenceEditor.Rows.Count - 2)
             {
                 // A,B becomes A,B,B',A', then B',A' after the two removals at idx.
                 SequenceEditor.Rows.Insert(idx + 2, (bool)SequenceEditor.Rows[idx].Cells[0].Value, SequenceEditor.Rows[idx].Cells[1].Value, SequenceEditor.Rows[idx].Cells[2].Value, SequenceEditor.Rows[idx].Cells[3].Value);

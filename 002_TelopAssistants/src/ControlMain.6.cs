@@ -96,6 +96,14 @@ namespace TelopAssistants
                 Rule_SequenceSet.Insert(SequenceList.SelectedIndex, ListUtil.DeepClone<List<SequenceSet>>(Rule_SequenceSet[SequenceList.SelectedIndex]));
                 Rule_SequenceFrame.Insert(SequenceList.SelectedIndex, ListUtil.DeepClone<SequenceMainFrame>(Rule_SequenceFrame[SequenceList.SelectedIndex]));
                 SelectSequence.Items.Insert(SequenceList.SelectedIndex, Rule_SequenceFrame[SequenceList.SelectedIndex].Name);
+                // Buttons on the original and the sequences after it move down with them.
+                for (int i = 0; i < QuickButtonList.Length; i++)
+                {
+                    if (SequenceList.SelectedIndex < 0 - (int)QuickButtonList[i].Tag)
+                    {
+                        QuickButtonList[i].Tag = (int)QuickButtonList[i].Tag - 1;
+                    }
+                }
                 // Reads the name from the frame just inserted, which is the clone and carries the
                 // same name.
                 SequenceList.Items.Insert(SequenceList.SelectedIndex, Rule_SequenceFrame[SequenceList.SelectedIndex].Name.ToString());
