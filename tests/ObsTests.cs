@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -68,7 +69,8 @@ namespace Tests
                     new object[] { true, "Page", "", true, "https://example.org/page" },
                     new object[] { true, "Page", "", true, "logo.png" },
                     new object[] { true, "テロップ>Blur", "", true, "" },
-                    new object[] { true, "Name", "", false, "" });
+                    new object[] { true, "Name", "", false, "" },
+                    new object[] { true, "", "TEXT1", true, "tag" });
                 App.On(() =>
                 {
                     app.Get<ListBox>("DataSetList").SelectedIndex = index;
@@ -91,6 +93,9 @@ namespace Tests
                 Assert.Contains(lines, line => line.Contains("changed $.inputs.Page.is_local_file = true"));
                 Assert.Contains(lines, line => line.Contains("changed $.filters.テロップ[0].filterEnabled = true"));
                 Assert.Contains(lines, line => line.Contains("request SetSceneItemEnabled {\"sceneName\":\"本番\",\"sceneItemId\":1,\"sceneItemEnabled\":true}"));
+                // The source-less row refreshed the OBS lists; the set keeps its scene and transition.
+                App.On(() => app.Get<ListBox>("DataSetList").SelectedIndex = -1);
+                Assert.Equal(new[] { "本番", "Cut" }, new[] { app.Get<List<string>>("Rule_DataSetScene")[index], app.Get<List<string>>("Rule_DataSetTransition")[index] });
                 obs.Forget();
                 app.Call("SendDataset", index, " for Guest");
                 Assert.True(obs.WaitFor("for Guest\""));

@@ -494,6 +494,8 @@ namespace TelopAssistants
 				}
 				OBS_sceneList.Sort();
 
+				// The shown set keeps its scene and transition through the refresh.
+				string scene = SceneSelect.Text , transition = SceneTransition.Text;
 				SceneSelect.Items.Clear();
 				// Index 0 is a placeholder, so real scenes start at index 1.
 				SceneSelect.Items.Add( "-------------" );
@@ -509,6 +511,12 @@ namespace TelopAssistants
 				SceneTransition.Items.Add( "-------------" );
 				foreach( string orow in transitions ) {
 					SceneTransition.Items.Add( orow );
+				}
+				if( lastDataSetList >= 0 ) {
+					if( SceneSelect.Items.IndexOf( scene ) < 0 ) SceneSelect.Items.Add( scene );
+					SceneSelect.Text = scene;
+					if( SceneTransition.Items.IndexOf( transition ) < 0 ) SceneTransition.Items.Add( transition );
+					SceneTransition.Text = transition;
 				}
 
 			}
