@@ -50,7 +50,10 @@ namespace Tests
                     app.Call("tabQuick_Enter", page, EventArgs.Empty);
                 });
                 Assert.Equal("Registration mode", App.On(() => app.Get<CheckBox>("GoRegist").Text));
+                // A press that ends in a click leaves no drag to start when the mouse leaves.
+                app.Set("MoudeDowned", true);
                 app.Call("Quick01_Click", Quick(app, 1), EventArgs.Empty);
+                Assert.False(app.Get<bool>("MoudeDowned"));
                 App.On(() => app.Get<ComboBox>("SelectSequence").SelectedIndex = 1);
                 app.Call("Quick01_Click", Quick(app, 2), EventArgs.Empty);
                 App.On(() => app.Get<CheckBox>("GoRegist").Checked = false);

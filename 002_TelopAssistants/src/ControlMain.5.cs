@@ -241,6 +241,8 @@ namespace TelopAssistants
             // text.
             if (GoRegist.Checked == true)
             {
+                // The press ended in a click, so leaving the button starts no drag.
+                MoudeDowned = false;
                 if (this.Reg_Sel_DataSet.Checked == true)
                 {
                     ((Button)sender).Tag = this.SelectDataSet.SelectedIndex;
