@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Newtonsoft.Json.Linq;
 using OBSWSNeo;
@@ -43,6 +44,28 @@ namespace Tests
                 obs.CloseConnections();
                 Assert.True(disconnected.Wait(5000));
                 Assert.False(client.isConnected);
+                client.Dispose();
+            }
+        }
+
+        [Fact]
+        public void AReconnectAfterADropStopsTheOldReceiveThread()
+        {
+            OBSWebSokcet client;
+            Thread first;
+            using (var obs = new Obs())
+            {
+                client = Connect(obs);
+                first = (Thread)typeof(OBSWebSokcet).GetField("sendDataThread", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(client);
+            }
+            using (var obs = new Obs())
+            {
+                var identified = new ManualResetEventSlim();
+                client.onConnected = () => identified.Set();
+                client.Address = obs.Address;
+                client.Connect().Wait();
+                Assert.True(identified.Wait(5000));
+                Assert.True(App.WaitUntil(() => !first.IsAlive));
                 client.Dispose();
             }
         }

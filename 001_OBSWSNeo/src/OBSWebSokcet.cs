@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Net.WebSockets;
 using System.Security.Cryptography;
@@ -69,12 +70,12 @@ namespace OBSWSNeo
         /// <summary>
         /// Maps a requestId to the scene name it was sent for.
         /// </summary>
-        public Dictionary<string, string> RequestSourceData = new Dictionary<string, string>();
+        public ConcurrentDictionary<string, string> RequestSourceData = new ConcurrentDictionary<string, string>();
         /// <summary>
         /// Maps a requestId to the request type it was sent as, so that op 6 messages can be routed
         /// to the right waiter.
         /// </summary>
-        public Dictionary<string, string> RequestSourceID = new Dictionary<string, string>();
+        public ConcurrentDictionary<string, string> RequestSourceID = new ConcurrentDictionary<string, string>();
 
         // RecordDirectory
         private ManualResetEventSlim stayGetRecordDirectory = new ManualResetEventSlim();
@@ -159,9 +160,9 @@ namespace OBSWSNeo
         {
             tokenSource = CancellationToken.None;
 
-            // The receive thread ends when abortSendDataThread is set or the shared socket becomes
-            // null, for example after Dispose.
-            while (abortSendDataThread == false && wSocket != null)
+            // The receive thread ends when abortSendDataThread is set, the shared socket becomes
+            // null, for example after Dispose, or a later Connect has started another thread.
+            while (abortSendDataThread == false && wSocket != null && sendDataThread == Thread.CurrentThread)
             {
                 try
                 {
@@ -277,16 +278,17 @@ namespace OBSWSNeo
             try
             {
                 // Reconnecting first closes and disposes the previous socket and drops any queued
-                // messages, so nothing from the old session is sent on the new one.
+                // messages, so nothing from the old session is sent on the new one. A socket that
+                // was dropped can't be closed, and is disposed all the same.
                 if (wSocket != null)
                 {
                     try
                     {
                         await wSocket?.CloseAsync(WebSocketCloseStatus.NormalClosure, "closed", CancellationToken.None);
-                        wSocket.Dispose();
-                        wSocket = null;
                     }
                     catch { }
+                    wSocket.Dispose();
+                    wSocket = null;
 
                     lock (sendDataListSyncObject)
                     {
@@ -312,9 +314,10 @@ namespace OBSWSNeo
                 }
                 catch
                 {
-                    // If ConnectAsync fails, the error is not rethrown. The socket stays assigned
-                    // and the receive thread keeps polling it.
-                    await wSocket?.CloseAsync(WebSocketCloseStatus.NormalClosure, "closed.", CancellationToken.None);
+                    // If ConnectAsync fails, the receive thread is stopped and the error goes to
+                    // the caller.
+                    abortSendDataThread = true;
+                    throw;
                 }
             }
             catch (Exception e)
@@ -755,11 +758,7 @@ namespace OBSWSNeo
                                 {
                                     try
                                     {
-                                        // Only GetSceneItemList requests are stored in
-                                        // RequestSourceData, so this lookup gives "" for
-                                        // GetRecordDirectory.
-                                        string scenename = RequestSourceData.ContainsKey((string)responseData4["requestId"]) ? RequestSourceData[(string)responseData4["requestId"]] : "";
-                                        onGetRecordDirectory(scenename, directory);
+                                        onGetRecordDirectory((string)responseData4["requestId"], directory);
                                     }
                                     catch (Exception e)
                                     {
@@ -785,6 +784,9 @@ namespace OBSWSNeo
 
                                 break;
                         }
+                        // The reply ends its request, so the request's entries are dropped.
+                        RequestSourceID.TryRemove((string)responseData4["requestId"], out _);
+                        RequestSourceData.TryRemove((string)responseData4["requestId"], out _);
                         break;
 
                     default:
@@ -824,8 +826,8 @@ namespace OBSWSNeo
                 {
                     RequestSourceData[(string)req["requestId"]] = (string)RequestData["sceneName"];
                 }
-                // Entries are added per request and never removed in this class, so both maps grow
-                // with each request sent.
+                // Entries are added per request and dropped when its reply arrives. Both maps are
+                // written here and read on the receive thread.
                 RequestSourceID[(string)req["requestId"]] = RequestType;
                 string Message = reQuestMessage.ToString();
 
@@ -851,7 +853,7 @@ namespace OBSWSNeo
             Data["text"] = TextData;
             reqData["inputName"] = SourceName;
             reqData["inputSettings"] = Data;
-            reqData["?overlay"] = true;
+            reqData["overlay"] = true;
             SendRequest("SetInputSettings", reqData);
         }
 
@@ -883,7 +885,7 @@ namespace OBSWSNeo
             JObject reqData = new JObject();
             reqData["inputName"] = SourceName;
             reqData["inputSettings"] = Paramatera;
-            reqData["?overlay"] = true;
+            reqData["overlay"] = true;
             SendRequest("SetInputSettings", reqData);
         }
 
@@ -949,8 +951,8 @@ namespace OBSWSNeo
             return InputSettings;
         }
         /// <summary>
-        /// searchOffset defaults to -1 and is sent under the key "?searchOffset" as written. The
-        /// result is -1 or 0 when no id is found, as set by the response handlers.
+        /// searchOffset defaults to -1, which the protocol reads as the last match. The result is
+        /// -1 or 0 when no id is found, as set by the response handlers.
         /// </summary>
         public int GetSceneItemId(string sceneName, string sourceName, int searchOffset = -1)
         {
@@ -959,7 +961,7 @@ namespace OBSWSNeo
             JObject raw = new JObject();
             raw["sceneName"] = sceneName;
             raw["sourceName"] = sourceName;
-            raw["?searchOffset"] = searchOffset;
+            raw["searchOffset"] = searchOffset;
             var sendResult = SendRequest("GetSceneItemId", raw);
             if (sendResult)
             {
