@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -85,7 +87,11 @@ namespace Tests
         {
             string baseDir = Path.Combine(Path.GetTempPath(), "telop-base");
             Directory.CreateDirectory(Path.Combine(baseDir, "img"));
-            File.WriteAllText(Path.Combine(baseDir, "img", "pic.png"), "");
+            using (var picture = new Bitmap(4, 4))
+            {
+                using (var graphics = Graphics.FromImage(picture)) graphics.Clear(Color.Red);
+                picture.Save(Path.Combine(baseDir, "img", "pic.png"), ImageFormat.Png);
+            }
             File.WriteAllText(Path.Combine(baseDir, "clip.mp4"), "");
             using (var app = new App(s => s.SelectBaseDir = baseDir))
             {
@@ -105,6 +111,17 @@ namespace Tests
                     });
                     Assert.Equal(file, App.On(() => editor.Rows[row].Cells[4].Value));
                 }
+                // The image row shows its picture, found in the base folder.
+                int shown = App.On(() =>
+                {
+                    var cell = editor.GetCellDisplayRectangle(4, 0, false);
+                    using (var shot = new Bitmap(editor.Width, editor.Height))
+                    {
+                        editor.DrawToBitmap(shot, new Rectangle(0, 0, editor.Width, editor.Height));
+                        return shot.GetPixel(cell.X + cell.Width / 2, cell.Y + cell.Height / 2).ToArgb();
+                    }
+                });
+                Assert.Equal(Color.Red.ToArgb(), shown);
             }
         }
     }

@@ -160,6 +160,7 @@ namespace Tests
             var dialog = App.On(() => new InputDialog());
             Assert.Equal(42, App.Modal(() => dialog.ShowViewI(3), form => { dialog.ValueI.Text = "42"; form.AcceptButton.PerformClick(); }));
             Assert.Equal(TimeSpan.FromSeconds(-90.5), App.Modal(() => dialog.ShowViewT(TimeSpan.Zero), form => { dialog.ValueT.Text = "-000130500"; form.AcceptButton.PerformClick(); }));
+            Assert.Equal(TimeSpan.FromSeconds(5), App.Modal(() => dialog.ShowViewT(TimeSpan.FromSeconds(5)), form => { dialog.ValueT.Text = "+250000000"; form.AcceptButton.PerformClick(); }));
             Assert.Equal("typed", App.Modal(() => dialog.ShowViewS("given"), form => { dialog.ValueS.Text = "typed"; form.AcceptButton.PerformClick(); }));
             Assert.Equal("字幕", App.Modal(() => dialog.ShowViewSl("音声ガイド"), form =>
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using TelopAssistants;
@@ -33,7 +34,7 @@ namespace Tests
             using (var app = WithDataSets())
             {
                 app.AddSequence("One", false, Step("A"));
-                app.AddSequence("Two", true, Step("B"));
+                app.AddSequence("Two", true, Step("B"), Step("A", param: "p"));
                 Select(app, 1);
                 app.Click("Sequence_Add_Panel_Click");
                 Select(app, 0);
@@ -57,13 +58,18 @@ namespace Tests
                 {
                     app.Set("SequenceEditor_RowCursor", 0);
                     app.Click("MoveSeqLineD_Click");
+                    app.Set("SequenceEditor_RowCursor", 1);
+                    app.Click("MoveSeqLineU_Click");
+                    app.Click("MoveSeqLineD_Click");
                 });
                 Select(app, -1);
                 int button = (int)App.On(() => app.Get<Button>("Quick01").Tag);
                 Assert.Equal("Two", Names(app)[-button - 1]);
                 var frames = app.Get<List<ControlMain.SequenceMainFrame>>("Rule_SequenceFrame");
                 Assert.Equal(new[] { false, true }, frames.Select(frame => frame.loopMode));
-                Assert.Equal(TimeSpan.FromSeconds(90.5), app.Get<List<List<ControlMain.SequenceSet>>>("Rule_SequenceSet")[1][0].time);
+                var steps = app.Get<List<List<ControlMain.SequenceSet>>>("Rule_SequenceSet")[1];
+                Assert.Equal(TimeSpan.FromSeconds(90.5), steps[0].time);
+                Assert.Equal(new[] { "", "p" }, steps.Select(step => step.Param));
             }
         }
 
@@ -72,8 +78,8 @@ namespace Tests
         {
             using (var app = WithDataSets())
             {
-                app.AddSequence("Inner", false, Step("B"));
-                int outer = app.AddSequence("Outer", false, Step("A", param: "first"), new object[] { false, 0, "00:00:01", "A", "" }, Step("◆Inner"));
+                app.AddSequence("Inner", false, Step("B", "00:00:02"));
+                int outer = app.AddSequence("Outer", false, Step("A", param: "first"), new object[] { false, 0, "00:00:01", "A", "" }, Step("◆Inner"), Step("◆Inner"));
                 var frames = app.Get<List<ControlMain.SequenceMainFrame>>("Rule_SequenceFrame");
                 Select(app, outer);
                 app.Click("SequenceRun_Click");
@@ -82,6 +88,9 @@ namespace Tests
                 Assert.Equal(1, Sent(app, "SrcA"));
                 Assert.True(App.WaitUntil(() => !frames[outer].isRunning && !frames[0].isRunning));
                 Assert.Equal(1, Sent(app, "SrcA"));
+                // The second ◆Inner started Inner again while it still waited, so B went out once.
+                Assert.Equal(1, Sent(app, "SrcB"));
+                Assert.DoesNotContain(app.Log(), line => line.StartsWith("ErrorOccupt,Bw_DoWork"));
             }
         }
 
@@ -109,6 +118,11 @@ namespace Tests
                 app.Call("RunSequence", other, "", true);
                 Assert.False(frames[loop].isRunning);
                 Assert.True(frames[other].isRunning);
+
+                var worker = app.Get<List<BackgroundWorker>>("Rule_SequenceWorker")[other];
+                Select(app, other);
+                app.Click("SequenceDel_Click");
+                Assert.True(App.WaitUntil(() => !worker.IsBusy));
             }
         }
 

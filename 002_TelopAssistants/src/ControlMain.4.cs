@@ -83,20 +83,23 @@ namespace TelopAssistants {
                     string fileName = (string)(DataSetEditor.Rows[e.RowIndex].Cells[4].Value != null ? DataSetEditor.Rows[e.RowIndex].Cells[4].Value : "");
                     string rowType = OBS_sourceList.ContainsKey(rowName) ? OBS_sourceList[rowName] : "";
 
-                    // Invalid file-name characters include the directory separators and the drive
-                    // colon. A stored path like "C:\x.png" therefore becomes "C__x.png", and
-                    // File.Exists only looks in the current working directory.
-                    foreach (char disallowChar in Path.GetInvalidFileNameChars()) {
+                    // Only invalid path characters are replaced, so separators and the drive colon
+                    // stay. A name relative to the base folder is looked up there, as it is sent;
+                    // Path.Combine keeps a full path such as "C:\x.png" as it is.
+                    foreach (char disallowChar in Path.GetInvalidPathChars()) {
                         fileName = fileName.Replace(disallowChar, '_');
+                    }
+                    if (Settings.Default.SelectBaseDir.Length > 0 && Directory.Exists(Settings.Default.SelectBaseDir)) {
+                        fileName = Path.Combine(Settings.Default.SelectBaseDir, fileName);
                     }
 
                     DataGridView meSender = (DataGridView)sender;
                     if (rowType.IndexOf("image") >= 0 || File.Exists(fileName)) {
                         if (e.ColumnIndex == 4 && File.Exists(fileName)) {
-                            Bitmap img = new Bitmap(fileName);
                             // Background first, then the image over the whole cell, then the
                             // remaining parts without ContentForeground, so the file name text is
                             // not drawn over the picture.
+                            using (Bitmap img = new Bitmap(fileName))
                             if ((e.PaintParts & DataGridViewPaintParts.Background) == DataGridViewPaintParts.Background) {
                                 DataGridViewPaintParts paintPartsBackground = e.PaintParts & (DataGridViewPaintParts.Background | DataGridViewPaintParts.SelectionBackground);
                                 e.Paint(e.ClipBounds, paintPartsBackground);

@@ -738,6 +738,12 @@ namespace TelopAssistants
                                 break;
                             }
                         }
+                        else
+                        {
+                            // The sequence was deleted or cleared, so there is nothing left to run.
+                            e.Cancel = true;
+                            break;
+                        }
 
                         System.Threading.Tasks.Task.Delay(500).Wait();
                     }
@@ -905,8 +911,10 @@ namespace TelopAssistants
                 f.PlayPointer = 0;
                 f.Param = Param;
                 // The frame goes in as the worker argument, and Bw_DoWork finds its index by
-                // reference.
-                Rule_SequenceWorker[index].RunWorkerAsync(Rule_SequenceFrame[index]);
+                // reference. A forced start of a busy sequence starts it over in its running
+                // worker, which reads the reset pointer on its next pass.
+                if (!Rule_SequenceWorker[index].IsBusy)
+                    Rule_SequenceWorker[index].RunWorkerAsync(Rule_SequenceFrame[index]);
             }
             else
             {
@@ -972,8 +980,8 @@ namespace TelopAssistants
             if (idx > 0)
             {
                 // This uses the same copy-and-remove swap as SwapLineU. Cell 0 must hold bool.
-                SequenceEditor.Rows.Insert(idx - 1, (bool)SequenceEditor.Rows[idx].Cells[0].Value, SequenceEditor.Rows[idx].Cells[1].Value, SequenceEditor.Rows[idx].Cells[2].Value, SequenceEditor.Rows[idx].Cells[3].Value);
-                SequenceEditor.Rows.Insert(idx, SequenceEditor.Rows[idx].Cells[0].Value, SequenceEditor.Rows[idx].Cells[1].Value, SequenceEditor.Rows[idx].Cells[2].Value, SequenceEditor.Rows[idx].Cells[3].Value);
+                SequenceEditor.Rows.Insert(idx - 1, (bool)SequenceEditor.Rows[idx].Cells[0].Value, SequenceEditor.Rows[idx].Cells[1].Value, SequenceEditor.Rows[idx].Cells[2].Value, SequenceEditor.Rows[idx].Cells[3].Value, SequenceEditor.Rows[idx].Cells[4].Value);
+                SequenceEditor.Rows.Insert(idx, SequenceEditor.Rows[idx].Cells[0].Value, SequenceEditor.Rows[idx].Cells[1].Value, SequenceEditor.Rows[idx].Cells[2].Value, SequenceEditor.Rows[idx].Cells[3].Value, SequenceEditor.Rows[idx].Cells[4].Value);
                 SequenceEditor.Rows.RemoveAt(idx + 1);
                 SequenceEditor.Rows.RemoveAt(idx + 1);
             }
@@ -985,8 +993,8 @@ namespace TelopAssistants
             if (idx > -1 && idx < SequenceEditor.Rows.Count - 2)
             {
                 // A,B becomes A,B,B',A', then B',A' after the two removals at idx.
-                SequenceEditor.Rows.Insert(idx + 2, (bool)SequenceEditor.Rows[idx].Cells[0].Value, SequenceEditor.Rows[idx].Cells[1].Value, SequenceEditor.Rows[idx].Cells[2].Value, SequenceEditor.Rows[idx].Cells[3].Value);
-                SequenceEditor.Rows.Insert(idx + 2, SequenceEditor.Rows[idx + 1].Cells[0].Value, SequenceEditor.Rows[idx + 1].Cells[1].Value, SequenceEditor.Rows[idx + 1].Cells[2].Value, SequenceEditor.Rows[idx + 1].Cells[3].Value);
+                SequenceEditor.Rows.Insert(idx + 2, (bool)SequenceEditor.Rows[idx].Cells[0].Value, SequenceEditor.Rows[idx].Cells[1].Value, SequenceEditor.Rows[idx].Cells[2].Value, SequenceEditor.Rows[idx].Cells[3].Value, SequenceEditor.Rows[idx].Cells[4].Value);
+                SequenceEditor.Rows.Insert(idx + 2, SequenceEditor.Rows[idx + 1].Cells[0].Value, SequenceEditor.Rows[idx + 1].Cells[1].Value, SequenceEditor.Rows[idx + 1].Cells[2].Value, SequenceEditor.Rows[idx + 1].Cells[3].Value, SequenceEditor.Rows[idx + 1].Cells[4].Value);
                 SequenceEditor.Rows.RemoveAt(idx);
                 SequenceEditor.Rows.RemoveAt(idx);
             }

@@ -131,11 +131,11 @@ namespace TelopAssistants
                 if (ValueT.Text.Substring(0, 1) == "+" || ValueT.Text.Substring(0, 1) == "-")
                 {
                     // Strips the sign and parses the rest, where HH accepts only 00 to 23. If
-                    // parsing fails, day stays default(DateTime) and the result is zero. For
-                    // example, "-00:01:30.500" gives minus 90.5 seconds.
-                    DateTime.TryParseExact(ValueT.Text.Substring(1, ValueT.Text.Length - 1), "HH:mm:ss.fff",
+                    // parsing fails, the given value is returned unchanged. For example,
+                    // "-00:01:30.500" gives minus 90.5 seconds.
+                    if (!DateTime.TryParseExact(ValueT.Text.Substring(1, ValueT.Text.Length - 1), "HH:mm:ss.fff",
                         null, System.Globalization.DateTimeStyles.AllowLeadingWhite | System.Globalization.DateTimeStyles.AllowInnerWhite,
-                            out day);
+                            out day)) return t_t;
 
                     if (ValueT.Text.Substring(0, 1) == "-")
                     {
@@ -148,9 +148,9 @@ namespace TelopAssistants
                 }
                 else
                 {
-                    DateTime.TryParseExact(ValueT.Text, "HH:mm:ss.fff",
+                    if (!DateTime.TryParseExact(ValueT.Text, "HH:mm:ss.fff",
                         null, System.Globalization.DateTimeStyles.AllowLeadingWhite | System.Globalization.DateTimeStyles.AllowInnerWhite,
-                            out day);
+                            out day)) return t_t;
                     t_t = day.TimeOfDay;
                 }
 
