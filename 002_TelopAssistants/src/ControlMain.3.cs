@@ -442,7 +442,7 @@ namespace TelopAssistants
                     // クイックの名前更新
                     for (int i = 0; i < QuickButtonList.Length; i++)
                         if (lastDataSetList >= 0 && lastDataSetList + 1 == (int)QuickButtonList[i].Tag)
-                            QuickButtonList[i].Text = DataSet_Name.Text;
+                            QuickButtonList[i].Text = Rule_DataSetName[lastDataSetList];
 
                     // When the selection did not change, the edits are already stored and the
                     // editor is left as it is.
@@ -674,7 +674,7 @@ namespace TelopAssistants
                                         // The first column also serves as the set's name.
                                         string strTitle = arraydata.Length > 0 ? arraydata[0] : "Data" + num;
                                         int sub = 1;
-                                        while (DataSetList.Items.IndexOf(strTitle) >= 0 && DataSetList.Items.IndexOf(strTitle) != lastDataSetList)
+                                        while (DataSetList.Items.IndexOf(strTitle) >= 0)
                                         {
                                             strTitle = arraydata[0] + "_" + sub;
                                             sub += 1;

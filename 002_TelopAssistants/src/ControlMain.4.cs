@@ -431,19 +431,22 @@ namespace TelopAssistants {
                         }
                         // enable and visible must be present, since a missing one throws and the
                         // outer handler answers 500. "on" (an HTML checkbox) or "true" in any case
-                        // means true; anything else means false.
-                        DDS[id_int].enable = query["enable"].ToString().ToLower() == "on" || query["enable"].ToString().ToLower() == "true";
-                        DDS[id_int].sourceName = query["sourceName"];
-                        DDS[id_int].fileName = query["fileName"];
-                        DDS[id_int].visible = query["visible"].ToString().ToLower() == "on" || query["visible"].ToString().ToLower() == "true";
-                        DDS[id_int].text = query["text"];
-                        // Scene, Transition and Name are overwritten on every call, so an omitted
-                        // parameter stores null.
-                        Rule_DataSetScene[position_int] = query["Scene"];
-                        Rule_DataSetTransition[position_int] = query["Transition"];
-                        Rule_DataSetName[position_int] = query["Name"];
+                        // means true; anything else means false. The lists are changed on the UI
+                        // thread, where the editor changes them too.
+                        this.Invoke(new Action(() => {
+                            DDS[id_int].enable = query["enable"].ToString().ToLower() == "on" || query["enable"].ToString().ToLower() == "true";
+                            DDS[id_int].sourceName = query["sourceName"];
+                            DDS[id_int].fileName = query["fileName"];
+                            DDS[id_int].visible = query["visible"].ToString().ToLower() == "on" || query["visible"].ToString().ToLower() == "true";
+                            DDS[id_int].text = query["text"];
+                            // Scene, Transition and Name are overwritten on every call, so an omitted
+                            // parameter stores null.
+                            Rule_DataSetScene[position_int] = query["Scene"];
+                            Rule_DataSetTransition[position_int] = query["Transition"];
+                            Rule_DataSetName[position_int] = query["Name"];
 
-                        this.Invoke(new Action(() => { DataSetList_SelectedIndexChanged(no_Update, null); }));
+                            DataSetList_SelectedIndexChanged(no_Update, null);
+                        }));
                         oswriter.Write(item.Text);
                         oswriter.Flush();
                         // The set is sent only for send=yes, after the reply body has been
@@ -615,11 +618,11 @@ namespace TelopAssistants {
                     if (IsInsideFolder(HTTP_Base, HTTP_Path) && File.Exists(HTTP_Path)) {
                         response.ContentType = new HttpServer.Headers.ContentTypeHeader(HttpServer.ContentTypeHelper.GetType(Path.GetExtension(HTTP_Path)).ToString());
                         // FileShare.ReadWrite lets a file still open in another program be served.
-                        FileStream fs = new FileStream(HTTP_Path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                        while (fs.Position < fs.Length) {
-                            response.Body.WriteByte((byte)fs.ReadByte());
+                        using (FileStream fs = new FileStream(HTTP_Path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)) {
+                            while (fs.Position < fs.Length) {
+                                response.Body.WriteByte((byte)fs.ReadByte());
+                            }
                         }
-                        fs.Close();
                     }
                 }
             }

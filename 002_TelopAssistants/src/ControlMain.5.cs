@@ -441,10 +441,10 @@ namespace TelopAssistants
                     for (int i = 0; i < QuickButtonList.Length; i++)
                     {
                         // A button with Tag -(lastSequenceList + 1) shows this sequence, so its
-                        // text follows the edited name.
+                        // text follows the stored name.
                         if (lastSequenceList >= 0 && lastSequenceList + 1 == 0 - (int)QuickButtonList[i].Tag)
                         {
-                            this.QuickButtonList[i].Text = SequenceName.Text;
+                            this.QuickButtonList[i].Text = Rule_SequenceFrame[lastSequenceList].Name;
                         }
                     }
 

@@ -104,14 +104,15 @@ namespace TelopAssistants
                         QuickButtonList[i].Tag = (int)QuickButtonList[i].Tag - 1;
                     }
                 }
-                // Reads the name from the frame just inserted, which is the clone and carries the
-                // same name.
-                SequenceList.Items.Insert(SequenceList.SelectedIndex, Rule_SequenceFrame[SequenceList.SelectedIndex].Name.ToString());
                 // The copy needs its own worker, wired the same way, so it can run on its own.
                 BackgroundWorker bw = new BackgroundWorker();
                 bw.DoWork += Bw_DoWork;
                 bw.WorkerSupportsCancellation = true;
                 Rule_SequenceWorker.Insert(SequenceList.SelectedIndex, bw);
+                // Reads the name from the frame just inserted, which is the clone and carries the
+                // same name. The list item goes in last, since inserting it moves the selection
+                // down one.
+                SequenceList.Items.Insert(SequenceList.SelectedIndex, Rule_SequenceFrame[SequenceList.SelectedIndex].Name.ToString());
             }
         }
         #endregion Context Menu ------------------------------------------------------------------------
@@ -301,6 +302,7 @@ namespace TelopAssistants
             e = new DrawItemEventArgs(e.Graphics, e.Font, e.Bounds, e.Index, e.State, e.ForeColor, backgroundColor);
             e.DrawBackground();
             e.Graphics.DrawString(SequenceList.Items[e.Index].ToString(), e.Font, foreColor, e.Bounds, StringFormat.GenericDefault);
+            foreColor.Dispose();
             e.DrawFocusRectangle();
         }
 

@@ -468,14 +468,15 @@ namespace TelopAssistants {
                 }
                 if (commit) {
                     // The output file is opened with append false, so each commit replaces the
-                    // whole Main.lua. Encoding.UTF8 writes a byte order mark. Any exception in
-                    // reading or writing is swallowed with no log entry.
+                    // whole Main.lua. Encoding.UTF8 writes a byte order mark. The template is
+                    // opened first, so a missing one leaves the old Main.lua as it was. Errors in
+                    // reading or writing are logged.
                     try {
+                        // テンプレを開いて、読み込みながら書き込む
+                        using (StreamReader g = new StreamReader(Path.Combine(LuaDocRoot_Path, "Main.lua")))
                         // 新しく出力するファイルを作る
                         using (StreamWriter writer =
                             new StreamWriter(Path.Combine(VciLuaScriptDir.Text, "Main.lua"), false, Encoding.UTF8)) {
-                            // テンプレを開いて、読み込みながら書き込む
-                            StreamReader g = new StreamReader(Path.Combine(LuaDocRoot_Path, "Main.lua"));
                             // Every tag is tried on every line, so one line may hold several
                             // placeholders.
                             while (!g.EndOfStream) {
@@ -491,6 +492,13 @@ namespace TelopAssistants {
                             writer.Close();
                         }
                     } catch (Exception e) {
+                        if (InvokeRequired) {
+                            this.Invoke(new Action(() => {
+                                LogList.Items.Add("ErrorOccupt,SendMenuboard," + e.Message);
+                            }));
+                        } else {
+                            LogList.Items.Add("ErrorOccupt,SendMenuboard," + e.Message);
+                        }
                     }
                 }
             }
