@@ -56,7 +56,7 @@ namespace Tests
             using (var obs = new Obs())
             {
                 client = Connect(obs);
-                first = (Thread)typeof(OBSWebSokcet).GetField("sendDataThread", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(client);
+                first = (Thread)typeof(OBSWebSokcet).GetField("receiveThread", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(client);
             }
             using (var obs = new Obs())
             {

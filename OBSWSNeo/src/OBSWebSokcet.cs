@@ -64,8 +64,8 @@ namespace OBSWSNeo
         /// Disconnect or Dispose on any instance affects all of them.
         /// </summary>
         static ClientWebSocket wSocket;
-        private Thread sendDataThread;
-        private volatile bool abortSendDataThread = false;
+        private Thread receiveThread;
+        private volatile bool abortReceiveThread = false;
 
         /// <summary>
         /// Maps a requestId to the scene name it was sent for.
@@ -89,13 +89,13 @@ namespace OBSWSNeo
         private ManualResetEventSlim stayGetSceneItemId = new ManualResetEventSlim();
         private int SceneItemId = -1;
 
-        // ScheneList/SourceList
+        // SceneList
         private ManualResetEventSlim stayGetSceneList = new ManualResetEventSlim();
         List<string> SceneList = new List<string>();
 
         // SourceItemList
         private ManualResetEventSlim stayGetSceneItemList = new ManualResetEventSlim();
-        private List<SourceItem> getSceneList = new List<SourceItem>();
+        private List<SourceItem> sceneItemList = new List<SourceItem>();
 
 
         // TransitionList
@@ -126,7 +126,7 @@ namespace OBSWSNeo
         /// This stays default, which equals CancellationToken.None, so socket calls that use it are
         /// never cancelled.
         /// </summary>
-        private CancellationToken tokenSource;
+        private CancellationToken cancellationToken;
         public OBSWebSokcet()
         {
         }
@@ -135,7 +135,7 @@ namespace OBSWSNeo
         /// </summary>
         ~OBSWebSokcet()
         {
-            abortSendDataThread = true;
+            abortReceiveThread = true;
         }
 
         /// <summary>
@@ -146,10 +146,10 @@ namespace OBSWSNeo
             try
             {
                 _isdisposed = true;
-                abortSendDataThread = true;
+                abortReceiveThread = true;
                 if (wSocket != null)
                 {
-                    wSocket?.Dispose();
+                    wSocket.Dispose();
                 }
                 wSocket = null;
 
@@ -158,15 +158,15 @@ namespace OBSWSNeo
         }
         private void loop()
         {
-            tokenSource = CancellationToken.None;
+            cancellationToken = CancellationToken.None;
 
-            // The receive thread ends when abortSendDataThread is set, the shared socket becomes
+            // The receive thread ends when abortReceiveThread is set, the shared socket becomes
             // null, for example after Dispose, or a later Connect has started another thread.
-            while (abortSendDataThread == false && wSocket != null && sendDataThread == Thread.CurrentThread)
+            while (abortReceiveThread == false && wSocket != null && receiveThread == Thread.CurrentThread)
             {
                 try
                 {
-                    if (abortSendDataThread) { break; }
+                    if (abortReceiveThread) { break; }
                     // The thread is started before ConnectAsync finishes. It polls every 100 ms
                     // until the socket is Open.
                     if (wSocket?.State != WebSocketState.Open)
@@ -182,7 +182,7 @@ namespace OBSWSNeo
                     var buffer = new ArraySegment<byte>(recvBuff);
                     Array.Clear(recvBuff, 0, recvBuff.Length);
 
-                    var recvMessage = wSocket?.ReceiveAsync(buffer, tokenSource).ConfigureAwait(false).GetAwaiter().GetResult();
+                    var recvMessage = wSocket?.ReceiveAsync(buffer, cancellationToken).ConfigureAwait(false).GetAwaiter().GetResult();
 
 
 
@@ -203,14 +203,14 @@ namespace OBSWSNeo
                             // Once the buffer is full, the rest of the frame is not read in this
                             // pass. The next ReceiveAsync picks up the remainder as if it were a
                             // new message.
-                            if (count >= 10 * 1024 * 1000)
+                            if (count >= recvBuff.Length)
                             {
                                 break;
                             }
 
                             // Each later fragment is written just after the bytes already
                             // received, so the whole message ends up contiguous in recvBuff.
-                            buffer = new ArraySegment<byte>(recvBuff, count, (10 * 1024 * 1000) - count);
+                            buffer = new ArraySegment<byte>(recvBuff, count, recvBuff.Length - count);
                             recvMessage = wSocket?.ReceiveAsync(buffer, CancellationToken.None).ConfigureAwait(false).GetAwaiter().GetResult();
                             count += recvMessage.Count;
                         }
@@ -258,12 +258,12 @@ namespace OBSWSNeo
                         // Each frame is sent whole as Text, with endOfMessage set to true. The
                         // wait is capped at WS_TIMEOUT (5 s), after which the loop moves on
                         // whether or not the send completed.
-                        var task = wSocket?.SendAsync(buffer, WebSocketMessageType.Text, true, tokenSource).Wait(WS_TIMEOUT);
+                        wSocket?.SendAsync(buffer, WebSocketMessageType.Text, true, cancellationToken).Wait(WS_TIMEOUT);
                     }
                     catch (ObjectDisposedException)
                     {
                         // A disposed socket also signals the receive thread to stop.
-                        abortSendDataThread = true;
+                        abortReceiveThread = true;
                         break;
                     }
                     catch (Exception)
@@ -301,22 +301,22 @@ namespace OBSWSNeo
                 wSocket = new ClientWebSocket();
 
 
-                abortSendDataThread = false;
-                sendDataThread = new Thread(new ThreadStart(loop));
-                sendDataThread.IsBackground = true;
-                sendDataThread.Priority = ThreadPriority.Normal;
-                sendDataThread.Start();
+                abortReceiveThread = false;
+                receiveThread = new Thread(new ThreadStart(loop));
+                receiveThread.IsBackground = true;
+                receiveThread.Priority = ThreadPriority.Normal;
+                receiveThread.Start();
 
                 Uri serverUri = new Uri(Address);
                 try
                 {
-                    await wSocket?.ConnectAsync(serverUri, tokenSource);
+                    await wSocket?.ConnectAsync(serverUri, cancellationToken);
                 }
                 catch
                 {
                     // If ConnectAsync fails, the receive thread is stopped and the error goes to
                     // the caller.
-                    abortSendDataThread = true;
+                    abortReceiveThread = true;
                     throw;
                 }
             }
@@ -430,7 +430,6 @@ namespace OBSWSNeo
                     // Identified (op 2) marks the end of the handshake, and this is the point
                     // where onConnected fires, not when the socket opens.
                     case 2:
-                        JObject reqres = (JObject)jobj["d"];
                         if (onConnected != null)
                         {
                             try
@@ -446,13 +445,13 @@ namespace OBSWSNeo
 
                     case 5:
 
-                        JObject responseData2 = (JObject)jobj["d"];
+                        JObject eventMessage = (JObject)jobj["d"];
                         // Events without an eventType are ignored. Only StreamStateChanged and
                         // SceneTransitionEnded reach a callback, and other event types are
                         // dropped.
-                        if (!responseData2.ContainsKey("eventType")) { return; }
-                        JObject eventData = responseData2.ContainsKey("eventData") ? (JObject)responseData2["eventData"] : null;
-                        switch ((string)responseData2["eventType"])
+                        if (!eventMessage.ContainsKey("eventType")) { return; }
+                        JObject eventData = eventMessage.ContainsKey("eventData") ? (JObject)eventMessage["eventData"] : null;
+                        switch ((string)eventMessage["eventType"])
                         {
                             case "StreamStateChanged":
 
@@ -491,18 +490,17 @@ namespace OBSWSNeo
                     // cached result to its empty default, then releases the waiting getter. The
                     // getter then returns the empty value instead of waiting out the timeout.
                     case 6:
-                        JObject responseData3 = (JObject)jobj["d"];
-                        if (RequestSourceID.ContainsKey((string)responseData3["requestId"]))
+                        JObject request = (JObject)jobj["d"];
+                        if (RequestSourceID.ContainsKey((string)request["requestId"]))
                         {
-                            switch (RequestSourceID[(string)responseData3["requestId"]])
+                            switch (RequestSourceID[(string)request["requestId"]])
                             {
                                 case "GetSceneList":
                                     stayGetSceneList.Set();
                                     break;
 
                                 case "GetSceneItemList":
-                                    List<SourceItem> list2 = new List<SourceItem>();
-                                    getSceneList = new List<SourceItem>(list2);
+                                    sceneItemList = new List<SourceItem>();
                                     stayGetSceneItemList.Set();
                                     break;
 
@@ -559,29 +557,28 @@ namespace OBSWSNeo
                         break;
 
                     case 7:
-                        JObject responseData4 = (JObject)jobj["d"];
+                        JObject response = (JObject)jobj["d"];
                         // Responses without requestStatus are ignored, so no waiter is released
                         // and the getter waits the full timeout.
-                        if (!responseData4.ContainsKey("requestStatus")) { return; }
-                        JObject sourceRequest = (JObject)responseData4["requestStatus"];
-                        switch ((string)responseData4["requestType"])
+                        if (!response.ContainsKey("requestStatus")) { return; }
+                        switch ((string)response["requestType"])
                         {
                             case "GetSceneList":
-                                List<string> list = new List<string>();
-                                bool status = false;
+                                List<string> scenes = new List<string>();
+                                bool scenesRead = false;
                                 try
                                 {
                                     // The waiter is released in finally even if parsing throws.
                                     // The getter then returns the previous list, and the exception
                                     // is logged by the outer catch.
-                                    JArray data = (JArray)((JObject)responseData4["responseData"])["scenes"];
+                                    JArray data = (JArray)((JObject)response["responseData"])["scenes"];
 
                                     foreach (JObject obj in data)
                                     {
-                                        list.Add(obj["sceneName"].ToString());
+                                        scenes.Add(obj["sceneName"].ToString());
                                     }
-                                    SceneList = new List<string>(list);
-                                    status = true;
+                                    SceneList = new List<string>(scenes);
+                                    scenesRead = true;
                                 }
                                 finally
                                 {
@@ -589,7 +586,7 @@ namespace OBSWSNeo
                                 }
                                 // onGetSceneList fires only after a full successful parse, and it
                                 // receives the same list instance the getter returns.
-                                if (status)
+                                if (scenesRead)
                                 {
                                     if (onGetSceneList != null)
                                     {
@@ -606,11 +603,11 @@ namespace OBSWSNeo
                                 break;
 
                             case "GetSceneItemList":
-                                List<SourceItem> list2 = new List<SourceItem>();
-                                bool status2 = false;
+                                List<SourceItem> sceneItems = new List<SourceItem>();
+                                bool sceneItemsRead = false;
                                 try
                                 {
-                                    JArray data = (JArray)((JObject)responseData4["responseData"])["sceneItems"];
+                                    JArray data = (JArray)((JObject)response["responseData"])["sceneItems"];
                                     foreach (JObject obj in data)
                                     {
                                         SourceItem si = new SourceItem();
@@ -618,17 +615,17 @@ namespace OBSWSNeo
                                         // the fields are then null rather than "".
                                         si.SourceType = (string)obj["inputKind"];
                                         si.SourceName = (string)obj["sourceName"];
-                                        list2.Add(si);
+                                        sceneItems.Add(si);
                                     }
 
-                                    getSceneList = new List<SourceItem>(list2);
-                                    status2 = true;
+                                    sceneItemList = new List<SourceItem>(sceneItems);
+                                    sceneItemsRead = true;
                                 }
                                 finally
                                 {
                                     stayGetSceneItemList.Set();
                                 }
-                                if (status2)
+                                if (sceneItemsRead)
                                 {
                                     if (onGetSourceList != null)
                                     {
@@ -637,8 +634,8 @@ namespace OBSWSNeo
                                             // The scene name comes from RequestSourceData, which
                                             // SendRequest fills only for GetSceneItemList. An
                                             // unknown requestId gives "".
-                                            string sceneName = RequestSourceData.ContainsKey((string)responseData4["requestId"]) ? RequestSourceData[(string)responseData4["requestId"]] : "";
-                                            onGetSourceList(sceneName, list2);
+                                            string sceneName = RequestSourceData.ContainsKey((string)response["requestId"]) ? RequestSourceData[(string)response["requestId"]] : "";
+                                            onGetSourceList(sceneName, sceneItems);
                                         }
                                         catch (Exception e)
                                         {
@@ -651,8 +648,7 @@ namespace OBSWSNeo
                             case "GetInputSettings":
                                 try
                                 {
-                                    JObject data = (JObject)((JObject)responseData4["responseData"])["inputSettings"];
-                                    InputSettings = data;
+                                    InputSettings = (JObject)((JObject)response["responseData"])["inputSettings"];
                                 }
                                 finally
                                 {
@@ -663,8 +659,7 @@ namespace OBSWSNeo
                             case "GetReplayBufferStatus":
                                 try
                                 {
-                                    bool data = (bool)((JObject)responseData4["responseData"])["outputActive"];
-                                    outputActive = data;
+                                    outputActive = (bool)((JObject)response["responseData"])["outputActive"];
                                 }
                                 finally
                                 {
@@ -675,8 +670,7 @@ namespace OBSWSNeo
                             case "GetStudioModeEnabled":
                                 try
                                 {
-                                    bool data = (bool)((JObject)responseData4["responseData"])["studioModeEnabled"];
-                                    studioModeEnabled = data;
+                                    studioModeEnabled = (bool)((JObject)response["responseData"])["studioModeEnabled"];
                                 }
                                 finally
                                 {
@@ -687,8 +681,7 @@ namespace OBSWSNeo
                             case "GetCurrentProgramScene":
                                 try
                                 {
-                                    string data = (string)((JObject)responseData4["responseData"])["currentProgramSceneName"];
-                                    currentProgramScene = data;
+                                    currentProgramScene = (string)((JObject)response["responseData"])["currentProgramSceneName"];
                                 }
                                 finally
                                 {
@@ -699,8 +692,7 @@ namespace OBSWSNeo
                             case "GetCurrentSceneTransition":
                                 try
                                 {
-                                    string data = (string)((JObject)responseData4["responseData"])["transitionName"];
-                                    currentSceneTransition = data;
+                                    currentSceneTransition = (string)((JObject)response["responseData"])["transitionName"];
                                 }
                                 finally
                                 {
@@ -711,9 +703,9 @@ namespace OBSWSNeo
                             case "GetSceneTransitionList":
                                 try
                                 {
-                                    JArray list10 = (JArray)((JObject)responseData4["responseData"])["transitions"];
+                                    JArray transitions = (JArray)((JObject)response["responseData"])["transitions"];
                                     listTransitions = new List<string>();
-                                    foreach (JObject obj in list10)
+                                    foreach (JObject obj in transitions)
                                     {
                                         listTransitions.Add((string)obj["transitionName"]);
                                     }
@@ -727,9 +719,9 @@ namespace OBSWSNeo
                             case "GetSourceFilterList":
                                 try
                                 {
-                                    JArray list11 = (JArray)((JObject)responseData4["responseData"])["filters"];
+                                    JArray filters = (JArray)((JObject)response["responseData"])["filters"];
                                     sourceFilterList = new List<string>();
-                                    foreach (JObject obj in list11)
+                                    foreach (JObject obj in filters)
                                     {
                                         sourceFilterList.Add((string)obj["filterName"]);
                                     }
@@ -746,8 +738,7 @@ namespace OBSWSNeo
                                     // ToString throws when recordDirectory is absent.
                                     // RecordDirectory then keeps its previous value, but the
                                     // callback still fires with null.
-                                    string data = ((JObject)responseData4["responseData"])["recordDirectory"].ToString();
-                                    directory = data;
+                                    directory = ((JObject)response["responseData"])["recordDirectory"].ToString();
                                     RecordDirectory = directory;
                                 }
                                 finally
@@ -758,7 +749,7 @@ namespace OBSWSNeo
                                 {
                                     try
                                     {
-                                        onGetRecordDirectory((string)responseData4["requestId"], directory);
+                                        onGetRecordDirectory((string)response["requestId"], directory);
                                     }
                                     catch (Exception e)
                                     {
@@ -769,11 +760,10 @@ namespace OBSWSNeo
                             case "GetSceneItemId":
                                 try
                                 {
-                                    JObject datas = (JObject)responseData4["responseData"];
+                                    JObject datas = (JObject)response["responseData"];
                                     // A response without sceneItemId yields 0 here, not the -1
                                     // used elsewhere.
-                                    int data = datas?.ContainsKey("sceneItemId") == true ? (int)datas["sceneItemId"] : 0;
-                                    SceneItemId = data;
+                                    SceneItemId = datas?.ContainsKey("sceneItemId") == true ? (int)datas["sceneItemId"] : 0;
                                 }
                                 finally
                                 {
@@ -785,8 +775,8 @@ namespace OBSWSNeo
                                 break;
                         }
                         // The reply ends its request, so the request's entries are dropped.
-                        RequestSourceID.TryRemove((string)responseData4["requestId"], out _);
-                        RequestSourceData.TryRemove((string)responseData4["requestId"], out _);
+                        RequestSourceID.TryRemove((string)response["requestId"], out _);
+                        RequestSourceData.TryRemove((string)response["requestId"], out _);
                         break;
 
                     default:
@@ -817,9 +807,9 @@ namespace OBSWSNeo
                     req["requestData"] = RequestData;
                 }
 
-                JObject reQuestMessage = new JObject();
-                reQuestMessage["op"] = 6;
-                reQuestMessage["d"] = req;
+                JObject requestMessage = new JObject();
+                requestMessage["op"] = 6;
+                requestMessage["d"] = req;
                 // For GetSceneItemList, RequestData must be non-null and should hold sceneName so
                 // the reply can name its scene.
                 if (RequestType == "GetSceneItemList")
@@ -829,7 +819,7 @@ namespace OBSWSNeo
                 // Entries are added per request and dropped when its reply arrives. Both maps are
                 // written here and read on the receive thread.
                 RequestSourceID[(string)req["requestId"]] = RequestType;
-                string Message = reQuestMessage.ToString();
+                string Message = requestMessage.ToString();
 
                 // Send is called while holding the queue lock. Send takes the same lock again per
                 // item, which works because Monitor locks are reentrant.
@@ -857,16 +847,16 @@ namespace OBSWSNeo
             SendRequest("SetInputSettings", reqData);
         }
 
-        public void SetCurrentScene(string ScheneName)
+        public void SetCurrentScene(string SceneName)
         {
             JObject reqData = new JObject();
-            reqData["sceneName"] = ScheneName;
+            reqData["sceneName"] = SceneName;
             SendRequest("SetCurrentProgramScene", reqData);
         }
-        public void SetPreviewScene(string ScheneName)
+        public void SetPreviewScene(string SceneName)
         {
             JObject reqData = new JObject();
-            reqData["sceneName"] = ScheneName;
+            reqData["sceneName"] = SceneName;
             SendRequest("SetCurrentPreviewScene", reqData);
         }
 
@@ -880,11 +870,11 @@ namespace OBSWSNeo
             SendRequest("SendStreamCaption", reqData);
         }
 
-        public void SendSetting(string SourceName, JObject Paramatera)
+        public void SendSetting(string SourceName, JObject Settings)
         {
             JObject reqData = new JObject();
             reqData["inputName"] = SourceName;
-            reqData["inputSettings"] = Paramatera;
+            reqData["inputSettings"] = Settings;
             reqData["overlay"] = true;
             SendRequest("SetInputSettings", reqData);
         }
@@ -1006,7 +996,7 @@ namespace OBSWSNeo
             {
                 stayGetSceneItemList.Wait(WS_TIMEOUT);
             }
-            return getSceneList;
+            return sceneItemList;
         }
 
         public List<string> GetSceneTransitionList()
