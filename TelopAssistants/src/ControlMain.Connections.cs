@@ -174,7 +174,7 @@ namespace TelopAssistants
 								// The OSC address carries the source name, and the caption text is
 								// the only argument.
 								OscMessage msg = new OscMessage( $"/Telop/{SourceName}" , text );
-								SendToSMC( msg , vIP , vPort , lPort ); //無視
+								SendToVMC( msg , vIP , vPort , lPort ); //無視
 							}
 						} catch( Exception ex ) {
 							if( InvokeRequired ) {
@@ -209,7 +209,7 @@ namespace TelopAssistants
 			}
 		}
 		//送信
-		public void SendToSMC( OscMessage msg , string vIP , int vport , int lport ) {
+		public void SendToVMC( OscMessage msg , string vIP , int vport , int lport ) {
 			vmc.SendMessage( msg , vIP , vport , lport );
 		}
 
@@ -465,7 +465,7 @@ namespace TelopAssistants
 				OBS_sourceList.Clear();
 				List<string> OBS_sceneList = new List<string>();
 				List<string> OBS_sourceListTmp = new List<string>();
-				List<string> OBS_SceneItemListeee = new List<string>();
+				List<string> OBS_SceneItemList = new List<string>();
 				foreach( string oscene in scenes ) {
 					OBS_sourceListTmp.Clear();
 					if( !OBS_sceneList.Contains( oscene ) ) {
@@ -489,8 +489,8 @@ namespace TelopAssistants
 					OBS_sourceListTmp.Sort();
 					// Each scene's sorted items follow a "■Scene" header row. The header is only a
 					// visual separator in the combo list and is not a key in OBS_sourceList.
-					OBS_SceneItemListeee.Add( "■" + oscene + "＿＿＿＿＿＿＿＿＿＿" );
-					OBS_SceneItemListeee.AddRange( OBS_sourceListTmp );
+					OBS_SceneItemList.Add( "■" + oscene + "＿＿＿＿＿＿＿＿＿＿" );
+					OBS_SceneItemList.AddRange( OBS_sourceListTmp );
 				}
 				OBS_sceneList.Sort();
 
@@ -503,7 +503,7 @@ namespace TelopAssistants
 
 				//Dataset列リスト更新
 				( DataSetEditor.Columns[ 1 ] as DataGridViewComboBoxColumn ).Items.Clear();
-				( DataSetEditor.Columns[ 1 ] as DataGridViewComboBoxColumn ).Items.AddRange( OBS_SceneItemListeee.ToArray() );
+				( DataSetEditor.Columns[ 1 ] as DataGridViewComboBoxColumn ).Items.AddRange( OBS_SceneItemList.ToArray() );
 
 				//OBStransition
 				SceneTransition.Items.Clear();

@@ -700,10 +700,10 @@ namespace TelopAssistants {
                 SelectDataSet.Items.Insert(selpos - 1, tmp);
                 // The same index pair goes to every parallel list and both controls, so names,
                 // scenes and transitions stay with their set.
-                ListUtil.Replace<List<DataSet>>(Rule_DataSet, selpos, selpos - 1);
-                ListUtil.Replace<string>(Rule_DataSetName, selpos, selpos - 1);
-                ListUtil.Replace<string>(Rule_DataSetScene, selpos, selpos - 1);
-                ListUtil.Replace<string>(Rule_DataSetTransition, selpos, selpos - 1);
+                ListUtil.Swap<List<DataSet>>(Rule_DataSet, selpos, selpos - 1);
+                ListUtil.Swap<string>(Rule_DataSetName, selpos, selpos - 1);
+                ListUtil.Swap<string>(Rule_DataSetScene, selpos, selpos - 1);
+                ListUtil.Swap<string>(Rule_DataSetTransition, selpos, selpos - 1);
                 DataSetList.SelectedIndex = selpos - 1;
                 // QuickButton Change
                 for (var i = 0; i < QuickButtonList.Length; i++) {

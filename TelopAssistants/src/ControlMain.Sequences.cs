@@ -44,10 +44,10 @@ namespace TelopAssistants
 
                 // The four rule lists are given the same index pair as DataSetList so they stay
                 // parallel.
-                ListUtil.Replace(Rule_DataSet, idx, idx + 1);
-                ListUtil.Replace(Rule_DataSetName, idx, idx + 1);
-                ListUtil.Replace(Rule_DataSetScene, idx, idx + 1);
-                ListUtil.Replace(Rule_DataSetTransition, idx, idx + 1);
+                ListUtil.Swap(Rule_DataSet, idx, idx + 1);
+                ListUtil.Swap(Rule_DataSetName, idx, idx + 1);
+                ListUtil.Swap(Rule_DataSetScene, idx, idx + 1);
+                ListUtil.Swap(Rule_DataSetTransition, idx, idx + 1);
 
                 DataSetList.SelectedIndex = idx + 1;
 
@@ -797,9 +797,9 @@ namespace TelopAssistants
                 tx = (string)SelectSequence.Items[idx];
                 SelectSequence.Items.RemoveAt(idx);
                 SelectSequence.Items.Insert(idx - 1, tx);
-                ListUtil.Replace(Rule_SequenceSet, idx, idx - 1);
-                ListUtil.Replace(Rule_SequenceFrame, idx, idx - 1);
-                ListUtil.Replace(Rule_SequenceWorker, idx, idx - 1);
+                ListUtil.Swap(Rule_SequenceSet, idx, idx - 1);
+                ListUtil.Swap(Rule_SequenceFrame, idx, idx - 1);
+                ListUtil.Swap(Rule_SequenceWorker, idx, idx - 1);
 
                 // Reselecting at the new position reloads the editor from the moved data.
                 this.SequenceList.SelectedIndex = idx - 1;
@@ -842,9 +842,9 @@ namespace TelopAssistants
                 tx = (string)SelectSequence.Items[idx];
                 SelectSequence.Items.RemoveAt(idx);
                 SelectSequence.Items.Insert(idx + 1, tx);
-                ListUtil.Replace(Rule_SequenceSet, idx, idx + 1);
-                ListUtil.Replace(Rule_SequenceFrame, idx, idx + 1);
-                ListUtil.Replace(Rule_SequenceWorker, idx, idx + 1);
+                ListUtil.Swap(Rule_SequenceSet, idx, idx + 1);
+                ListUtil.Swap(Rule_SequenceFrame, idx, idx + 1);
+                ListUtil.Swap(Rule_SequenceWorker, idx, idx + 1);
 
                 this.SequenceList.SelectedIndex = idx + 1;
 

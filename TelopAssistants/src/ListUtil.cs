@@ -8,7 +8,7 @@ namespace TelopAssistants
         /// <summary>
         /// Swaps the two elements. If either index is at or past Count, the list is left unchanged.
         /// </summary>
-        public static void Replace<T>(this IList<T> self, int index1, int index2)
+        public static void Swap<T>(this IList<T> self, int index1, int index2)
         {
             if (self.Count <= index1 || self.Count <= index2)
             {
