@@ -64,7 +64,7 @@ namespace TelopAssistants
 								// Image and media sources also need non-blank text and are left
 								// unchanged otherwise.
 								if( text.Length > 0 && !string.IsNullOrEmpty( text.TrimEnd( new char[] { '\r' , '\n' } ) ) ) {
-									var data = _obs?.GetInputSettings( SourceName );
+									_obs?.GetInputSettings( SourceName );
 									var set_item = new JObject();
 									set_item["file"] = send_full_text;
 									_obs?.SetInputSettings( SourceName , set_item );
@@ -72,7 +72,7 @@ namespace TelopAssistants
 							}
 							if( OBS_sourceList[ SourceName ]?.ToLower().IndexOf( "ffmpeg_source" ) >= 0 ) {
 								if( text.Length > 0 && !string.IsNullOrEmpty( text.TrimEnd( new char[] { '\r' , '\n' } ) ) ) {
-									var data = _obs?.GetInputSettings( SourceName );
+									_obs?.GetInputSettings( SourceName );
 									var set_item = new JObject();
 									set_item["local_file"] = send_full_text;
 									// Both file keys are set with the same path.
@@ -88,7 +88,7 @@ namespace TelopAssistants
 									} catch {
 										isfile = false;
 									}
-									var data = _obs?.GetInputSettings( SourceName );
+									_obs?.GetInputSettings( SourceName );
 									var set_item = new JObject();
 									// An existing local file switches the browser source to
 									// local-file mode. Any other text is treated as a URL, and the
@@ -146,15 +146,9 @@ namespace TelopAssistants
 						try {
 							if( isVisible ) {
 								var st = _obs?.GetCurrentProgramScene();
-								var set_item = new JObject();
-								set_item["item"] = SourceName;
-								set_item["visible"] = true;
 								_obs?.SetSceneItemEnabled( st , _obs.GetSceneItemId( st , SourceName ) , true );
 							} else {
 								var st = _obs?.GetCurrentProgramScene();
-								var set_item = new JObject();
-								set_item["item"] = SourceName;
-								set_item["visible"] = false;
 								_obs?.SetSceneItemEnabled( st , _obs.GetSceneItemId( st , SourceName ) , false );
 							}
 						} catch( Exception ex ) {
@@ -499,7 +493,7 @@ namespace TelopAssistants
 				SceneSelect.Items.Clear();
 				// Index 0 is a placeholder, so real scenes start at index 1.
 				SceneSelect.Items.Add( "-------------" );
-				SceneSelect.Items.AddRange( (object[])OBS_sceneList.ToArray() );
+				SceneSelect.Items.AddRange( OBS_sceneList.ToArray() );
 
 				//Dataset列リスト更新
 				( DataSetEditor.Columns[ 1 ] as DataGridViewComboBoxColumn ).Items.Clear();
@@ -652,7 +646,7 @@ namespace TelopAssistants
 				//データセットを外部形式に変換
 				for( int i = 0 ; i < Rule_DataSet.Count ; i++ ) {
 					JsonListConverter jlc_wdat2 = new JsonListConverter();
-					List<DataSet> dt = Rule_DataSet[ i ] as List<DataSet>;
+					List<DataSet> dt = Rule_DataSet[ i ];
 					jlc_wdat2.Clear();
 					for( int ii = 0 ; ii < dt.Count ; ii++ ) {
 						var jc_wdat3 = new JsonConverter();
@@ -675,8 +669,8 @@ namespace TelopAssistants
 				for( int i = 0 ; i < Rule_SequenceFrame.Count ; i++ ) {
 					JsonListConverter jlc_seq = new JsonListConverter();
 					var jc_S = new JsonConverter();
-					List<SequenceSet> dt = Rule_SequenceSet[ i ] as List<SequenceSet>;
-					SequenceMainFrame dtM = Rule_SequenceFrame[ i ] as SequenceMainFrame;
+					List<SequenceSet> dt = Rule_SequenceSet[ i ];
+					SequenceMainFrame dtM = Rule_SequenceFrame[ i ];
 					jlc_seq.Clear();
 					for( int ii = 0 ; ii < dt.Count ; ii++ ) {
 						jc_S = new JsonConverter();

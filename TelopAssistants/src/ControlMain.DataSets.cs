@@ -610,10 +610,7 @@ namespace TelopAssistants
                         using (var reader = new Hnx8.ReadJEnc.FileReader(fi))
                         {
                             // 文字コードを取得する
-                            var result = reader.Read(fi);
-
-                            var name = result.Name;
-                            var encoding = result.GetEncoding();
+                            reader.Read(fi);
 
                             // テキストを取得する
                             string str = reader.Text;
@@ -709,10 +706,7 @@ namespace TelopAssistants
                             using (var reader = new Hnx8.ReadJEnc.FileReader(fi2))
                             {
                                 // 文字コードを取得する
-                                var result = reader.Read(fi2);
-
-                                var name = result.Name;
-                                var encoding = result.GetEncoding();
+                                reader.Read(fi2);
 
                                 // テキストを取得する
                                 string str = reader.Text;

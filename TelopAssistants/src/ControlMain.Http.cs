@@ -27,9 +27,7 @@ namespace TelopAssistants {
                 // Column 1 holds the source name and column 4 the file name. A source not in
                 // OBS_sourceList gets type "", so neither picker branch runs.
                 string rowName = (string)(DataSetEditor.Rows[e.RowIndex].Cells[1].Value != null ? DataSetEditor.Rows[e.RowIndex].Cells[1].Value : "");
-                string fileName = (string)(DataSetEditor.Rows[e.RowIndex].Cells[4].Value != null ? DataSetEditor.Rows[e.RowIndex].Cells[4].Value : "");
                 string rowType = OBS_sourceList.ContainsKey(rowName) ? OBS_sourceList[rowName] : "";
-                DataGridView meSender = (DataGridView)sender;
                 if (rowType.ToLower().IndexOf("image") >= 0 && e.ColumnIndex == 4) {
                     if (openFileDialog_Image.ShowDialog() == DialogResult.OK) {
                         string result = openFileDialog_Image.FileName;
@@ -93,7 +91,6 @@ namespace TelopAssistants {
                         fileName = Path.Combine(Settings.Default.SelectBaseDir, fileName);
                     }
 
-                    DataGridView meSender = (DataGridView)sender;
                     if (rowType.IndexOf("image") >= 0 || File.Exists(fileName)) {
                         if (e.ColumnIndex == 4 && File.Exists(fileName)) {
                             // Background first, then the image over the whole cell, then the
@@ -141,7 +138,6 @@ namespace TelopAssistants {
             try {
                 string text = (string)(SequenceEditor.Rows[e.RowIndex].Cells[2].Value != null ? SequenceEditor.Rows[e.RowIndex].Cells[2].Value : "");
 
-                DataGridView meSender = (DataGridView)sender;
                 if (e.ColumnIndex == 2) {
                     InputDialog dxDlg = new InputDialog();
                     var cTime = new TimeSpan(0);
@@ -257,7 +253,6 @@ namespace TelopAssistants {
         /// through Invoke, which blocks this request until the UI thread has run it.
         /// </summary>
         public void OnRequest(object sender, RequestEventArgs e) {
-            HttpServer.HttpListener listener = (HttpServer.HttpListener)sender;
             IRequest request = e.Request;
             IResponse response = e.Response;
             string uripath = request.Uri.AbsolutePath;
@@ -402,7 +397,6 @@ namespace TelopAssistants {
                     response.ContentType.Value = "application/json; charset=utf-8";
                     StreamWriter oswriter = new StreamWriter(response.Body) { AutoFlush = true };
                     var item = new Machan_CommonLib.JsonConverter();
-                    var items = new Machan_CommonLib.JsonListConverter();
 
                     var query = HttpUtility.ParseQueryString(request.Uri.Query.ToString());
                     string commit_string = query["send"];
@@ -562,7 +556,6 @@ namespace TelopAssistants {
                     response.ContentType.Value = "application/json; charset=utf-8";
                     StreamWriter writer = new StreamWriter(response.Body) { AutoFlush = true };
                     var item = new Machan_CommonLib.JsonConverter();
-                    var items = new Machan_CommonLib.JsonListConverter();
                     var query = HttpUtility.ParseQueryString(request.Uri.Query.ToString());
                     this.Invoke(new Action(() => {
                         if (query["sceneName"] != null) {

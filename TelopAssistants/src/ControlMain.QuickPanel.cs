@@ -112,7 +112,7 @@ namespace TelopAssistants
                 // Reads the name from the frame just inserted, which is the clone and carries the
                 // same name. The list item goes in last, since inserting it moves the selection
                 // down one.
-                SequenceList.Items.Insert(SequenceList.SelectedIndex, Rule_SequenceFrame[SequenceList.SelectedIndex].Name.ToString());
+                SequenceList.Items.Insert(SequenceList.SelectedIndex, Rule_SequenceFrame[SequenceList.SelectedIndex].Name);
             }
         }
         #endregion Context Menu ------------------------------------------------------------------------

@@ -305,8 +305,7 @@ namespace TelopAssistants
             this.SelectSequence.Items.Add("-----------");
             for (int i = 0; i < Rule_SequenceFrame.Count; i++)
             {
-                var frm = Rule_SequenceFrame[i];
-                this.SelectSequence.Items.Add(frm.Name);
+                this.SelectSequence.Items.Add(Rule_SequenceFrame[i].Name);
             }
             SelectDataSet.SelectedIndex = 0;
             SelectSequence.SelectedIndex = 0;
@@ -870,8 +869,7 @@ namespace TelopAssistants
 
         private void SequenceRun_Click(object sender, EventArgs e)
         {
-            int idx = lastSequenceList;
-            RunSequence(idx, "", false);
+            RunSequence(lastSequenceList, "", false);
         }
 
         void RunSequence(int index, string Param, bool isForceStart)

@@ -147,9 +147,9 @@ namespace TelopAssistants
             /// </summary>
             [Category("KeyAssign")]
             [Description("Quick Panel Shortcut Key/クイックパネルのショートカット")]
-            [DefaultValue((object)(
+            [DefaultValue(
                 Keys.E | Keys.Shift | Keys.Alt
-                ))]
+                )]
             public Keys R1C1
             {
                 get
@@ -164,9 +164,9 @@ namespace TelopAssistants
 
             [Category("KeyAssign")]
             [Description("Quick Panel Shortcut Key/クイックパネルのショートカット")]
-            [DefaultValue((object)(
+            [DefaultValue(
                 Keys.R | Keys.Shift | Keys.Alt
-                ))]
+                )]
             public Keys R1C2
             {
                 get
@@ -181,9 +181,9 @@ namespace TelopAssistants
 
             [Category("KeyAssign")]
             [Description("Quick Panel Shortcut Key/クイックパネルのショートカット")]
-            [DefaultValue((object)(
+            [DefaultValue(
                 Keys.T | Keys.Shift | Keys.Alt
-                ))]
+                )]
             public Keys R1C3
             {
                 get
@@ -198,9 +198,9 @@ namespace TelopAssistants
 
             [Category("KeyAssign")]
             [Description("Quick Panel Shortcut Key/クイックパネルのショートカット")]
-            [DefaultValue((object)(
+            [DefaultValue(
                 Keys.Y | Keys.Shift | Keys.Alt
-                ))]
+                )]
             public Keys R1C4
             {
                 get
@@ -215,9 +215,9 @@ namespace TelopAssistants
 
             [Category("KeyAssign")]
             [Description("Quick Panel Shortcut Key/クイックパネルのショートカット")]
-            [DefaultValue((object)(
+            [DefaultValue(
                 Keys.U | Keys.Shift | Keys.Alt
-                ))]
+                )]
             public Keys R1C5
             {
                 get
@@ -232,9 +232,9 @@ namespace TelopAssistants
 
             [Category("KeyAssign")]
             [Description("Quick Panel Shortcut Key/クイックパネルのショートカット")]
-            [DefaultValue((object)(
+            [DefaultValue(
                 Keys.D | Keys.Shift | Keys.Alt
-                ))]
+                )]
             public Keys R2C1
             {
                 get
@@ -249,9 +249,9 @@ namespace TelopAssistants
 
             [Category("KeyAssign")]
             [Description("Quick Panel Shortcut Key/クイックパネルのショートカット")]
-            [DefaultValue((object)(
+            [DefaultValue(
                 Keys.F | Keys.Shift | Keys.Alt
-                ))]
+                )]
             public Keys R2C2
             {
                 get
@@ -266,9 +266,9 @@ namespace TelopAssistants
 
             [Category("KeyAssign")]
             [Description("Quick Panel Shortcut Key/クイックパネルのショートカット")]
-            [DefaultValue((object)(
+            [DefaultValue(
                 Keys.G | Keys.Shift | Keys.Alt
-                ))]
+                )]
             public Keys R2C3
             {
                 get
@@ -283,9 +283,9 @@ namespace TelopAssistants
 
             [Category("KeyAssign")]
             [Description("Quick Panel Shortcut Key/クイックパネルのショートカット")]
-            [DefaultValue((object)(
+            [DefaultValue(
                 Keys.H | Keys.Shift | Keys.Alt
-                ))]
+                )]
             public Keys R2C4
             {
                 get
@@ -300,9 +300,9 @@ namespace TelopAssistants
 
             [Category("KeyAssign")]
             [Description("Quick Panel Shortcut Key/クイックパネルのショートカット")]
-            [DefaultValue((object)(
+            [DefaultValue(
                 Keys.J | Keys.Shift | Keys.Alt
-                ))]
+                )]
             public Keys R2C5
             {
                 get
@@ -317,9 +317,9 @@ namespace TelopAssistants
 
             [Category("KeyAssign")]
             [Description("Quick Panel Shortcut Key/クイックパネルのショートカット")]
-            [DefaultValue((object)(
+            [DefaultValue(
                 Keys.C | Keys.Shift | Keys.Alt
-                ))]
+                )]
             public Keys R3C1
             {
                 get
@@ -334,9 +334,9 @@ namespace TelopAssistants
 
             [Category("KeyAssign")]
             [Description("Quick Panel Shortcut Key/クイックパネルのショートカット")]
-            [DefaultValue((object)(
+            [DefaultValue(
                 Keys.V | Keys.Shift | Keys.Alt
-                ))]
+                )]
             public Keys R3C2
             {
                 get
@@ -351,9 +351,9 @@ namespace TelopAssistants
 
             [Category("KeyAssign")]
             [Description("Quick Panel Shortcut Key/クイックパネルのショートカット")]
-            [DefaultValue((object)(
+            [DefaultValue(
                 Keys.B | Keys.Shift | Keys.Alt
-                ))]
+                )]
             public Keys R3C3
             {
                 get
@@ -368,9 +368,9 @@ namespace TelopAssistants
 
             [Category("KeyAssign")]
             [Description("Quick Panel Shortcut Key/クイックパネルのショートカット")]
-            [DefaultValue((object)(
+            [DefaultValue(
                 Keys.N | Keys.Shift | Keys.Alt
-                ))]
+                )]
             public Keys R3C4
             {
                 get
@@ -385,9 +385,9 @@ namespace TelopAssistants
 
             [Category("KeyAssign")]
             [Description("Quick Panel Shortcut Key/クイックパネルのショートカット")]
-            [DefaultValue((object)(
+            [DefaultValue(
                 Keys.M | Keys.Shift | Keys.Alt
-                ))]
+                )]
             public Keys R3C5
             {
                 get
@@ -406,9 +406,9 @@ namespace TelopAssistants
             /// </summary>
             [Category("KeyAssign")]
             [Description("Foward Shortcut Key/データセットを進めるショートカット")]
-            [DefaultValue((object)(
+            [DefaultValue(
                 Keys.OemPeriod | Keys.Shift | Keys.Alt
-                ))]
+                )]
             public Keys Foward
             {
                 get
@@ -423,9 +423,9 @@ namespace TelopAssistants
 
             [Category("KeyAssign")]
             [Description("Reverse Shortcut Key/データセットを戻すショートカット")]
-            [DefaultValue((object)(
+            [DefaultValue(
                 Keys.Oemcomma | Keys.Shift | Keys.Alt
-                ))]
+                )]
             public Keys Reverse
             {
                 get

@@ -11,13 +11,10 @@ namespace Hnx8.ReadJEnc
     {
         private readonly Encoding encoding;
 
-        public CharCode(string name, Encoding encoding)
+        public CharCode(Encoding encoding)
         {
-            Name = name;
             this.encoding = encoding;
         }
-
-        public string Name { get; }
 
         public Encoding GetEncoding()
         {
@@ -49,19 +46,19 @@ namespace Hnx8.ReadJEnc
         private static CharCode Detect(byte[] bytes, out int bom)
         {
             bom = 3;
-            if (StartsWith(bytes, 0xEF, 0xBB, 0xBF)) return new CharCode("UTF-8", new UTF8Encoding(false));
+            if (StartsWith(bytes, 0xEF, 0xBB, 0xBF)) return new CharCode(new UTF8Encoding(false));
             bom = 2;
-            if (StartsWith(bytes, 0xFF, 0xFE)) return new CharCode("UTF-16LE", Encoding.Unicode);
-            if (StartsWith(bytes, 0xFE, 0xFF)) return new CharCode("UTF-16BE", Encoding.BigEndianUnicode);
+            if (StartsWith(bytes, 0xFF, 0xFE)) return new CharCode(Encoding.Unicode);
+            if (StartsWith(bytes, 0xFE, 0xFF)) return new CharCode(Encoding.BigEndianUnicode);
             bom = 0;
             try
             {
                 new UTF8Encoding(false, true).GetString(bytes);
-                return new CharCode("UTF-8N", new UTF8Encoding(false));
+                return new CharCode(new UTF8Encoding(false));
             }
             catch (DecoderFallbackException)
             {
-                return new CharCode("ShiftJIS", Encoding.GetEncoding(932));
+                return new CharCode(Encoding.GetEncoding(932));
             }
         }
 
