@@ -355,7 +355,7 @@ namespace TelopAssistants
         {
             // KeyAssign is indexed by hotkey id, so these slots must match the ids that WndProc
             // dispatches on.
-            KeyAssign[128] = KeyData.R1C1;
+            KeyAssign[KEY_MIN] = KeyData.R1C1;
             KeyAssign[129] = KeyData.R1C2;
             KeyAssign[130] = KeyData.R1C3;
             KeyAssign[131] = KeyData.R1C4;
@@ -371,7 +371,7 @@ namespace TelopAssistants
             KeyAssign[141] = KeyData.R3C4;
             KeyAssign[142] = KeyData.R3C5;
             KeyAssign[143] = KeyData.Foward;
-            KeyAssign[144] = KeyData.Reverse;
+            KeyAssign[KEY_MAX] = KeyData.Reverse;
         }
 
         protected override void WndProc(ref Message m)
@@ -383,7 +383,7 @@ namespace TelopAssistants
             {
                 // Ids 128 to 142 map to Quick01 to Quick15 in order, and they all go through the
                 // same click handler.
-                if ((int)m.WParam == 128) { Quick01_Click(Quick01, null); }
+                if ((int)m.WParam == KEY_MIN) { Quick01_Click(Quick01, null); }
                 if ((int)m.WParam == 129) { Quick01_Click(Quick02, null); }
                 if ((int)m.WParam == 130) { Quick01_Click(Quick03, null); }
                 if ((int)m.WParam == 131) { Quick01_Click(Quick04, null); }
@@ -399,7 +399,7 @@ namespace TelopAssistants
                 if ((int)m.WParam == 141) { Quick01_Click(Quick14, null); }
                 if ((int)m.WParam == 142) { Quick01_Click(Quick15, null); }
                 if ((int)m.WParam == 143) { DataSet_Fwd_Click(DataSet_Fwd, null); }
-                if ((int)m.WParam == 144) { DataSet_Rev_Click(DataSet_Rev, null); }
+                if ((int)m.WParam == KEY_MAX) { DataSet_Rev_Click(DataSet_Rev, null); }
             }
         }
 

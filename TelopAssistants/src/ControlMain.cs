@@ -240,14 +240,13 @@ namespace TelopAssistants {
 
         public ControlMain() {
             InitializeComponent();
-            // Index 0 to 14 maps to Quick01 to Quick15. QuickButtonColor is sized to match, so
-            // both arrays must change together.
+            // Index 0 to 14 maps to Quick01 to Quick15. QuickButtonColor is sized to match.
             QuickButtonList = new Button[] {
                 Quick01, Quick02, Quick03, Quick04, Quick05,
                 Quick06, Quick07, Quick08, Quick09, Quick10,
                 Quick11, Quick12, Quick13, Quick14, Quick15
             };
-            QuickButtonColor = new Color[15];
+            QuickButtonColor = new Color[QuickButtonList.Length];
 
             // 設定フォルダを用意する
             ConfigRoot_Path = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\TelopAssistants";
