@@ -7,7 +7,7 @@ using OBSWSNeo;
 namespace OBSWSNeoExample
 {
     /// <summary>
-    /// Goes once through each job of OBSWebSokcet against an OBS websocket server (protocol 5).
+    /// Goes once through each part of OBSWebSokcet against an OBS websocket server (protocol 5).
     /// Usage: Example.exe ws://127.0.0.1:4455 password
     /// </summary>
     static class Program
@@ -24,7 +24,7 @@ namespace OBSWSNeoExample
             obs.onStreamingStateChanged = state => Console.WriteLine("onStreamingStateChanged: " + state);
             obs.onGetRecordDirectory = (requestId, directory) => Console.WriteLine("onGetRecordDirectory: " + directory);
 
-            // N1 connect and identify
+            // Connect and identify
             obs.Connect().Wait();
             if (!identified.Wait(5000))
             {
@@ -32,7 +32,7 @@ namespace OBSWSNeoExample
                 return 1;
             }
 
-            // N2 scenes
+            // Scenes
             var scenes = obs.GetSceneList();
             var items = scenes.SelectMany(scene => obs.GetSceneItemList(scene).Select(item => new { Scene = scene, Item = item })).ToList();
             foreach (var entry in items)
@@ -51,7 +51,7 @@ namespace OBSWSNeoExample
             Console.WriteLine("SetPreviewScene(" + other + "), SetCurrentPreviewScene(" + program + ") sent");
             Console.WriteLine("GetStudioModeEnabled: " + obs.GetStudioModeEnabled());
 
-            // N3 inputs
+            // Inputs
             string text = Find(items.Select(i => i.Item), "text");
             obs.SendTextData(text, "Hello from OBSWSNeo " + DateTime.Now.ToString("T"));
             Console.WriteLine("SendTextData(" + text + ") -> " + obs.GetInputSettings(text)["text"]);
@@ -63,7 +63,7 @@ namespace OBSWSNeoExample
             obs.SetMediaInputCursor(media, 1500);
             Console.WriteLine("SetMediaInputCursor(" + media + ", 1500) sent");
 
-            // N4 transitions
+            // Transitions
             var transitions = obs.GetSceneTransitionList();
             Console.WriteLine("GetSceneTransitionList: " + string.Join(", ", transitions));
             string transition = obs.GetCurrentSceneTransition();
@@ -72,7 +72,7 @@ namespace OBSWSNeoExample
             Console.WriteLine("SetCurrentSceneTransition(" + next + ") -> " + obs.GetCurrentSceneTransition());
             obs.SetCurrentSceneTransition(transition);
 
-            // N5 filters and scene items
+            // Filters and scene items
             foreach (var entry in items)
             {
                 foreach (string filter in obs.GetSourceFilterList(entry.Item.SourceName).ToList())
@@ -88,7 +88,7 @@ namespace OBSWSNeoExample
             obs.SetSceneItemEnabled(first.Scene, id, true);
             Console.WriteLine("SetSceneItemEnabled(" + id + ", false then true) sent");
 
-            // N6 outputs
+            // Outputs
             Console.WriteLine("GetReplayBufferStatus: " + obs.GetReplayBufferStatus());
             obs.StartReplayBuffer();
             Console.WriteLine("StartReplayBuffer -> " + obs.GetReplayBufferStatus());
@@ -101,7 +101,7 @@ namespace OBSWSNeoExample
             Console.WriteLine("StartStream, SendCaptionData, StopStream sent");
             Console.WriteLine("GetRecordDirectory: " + obs.GetRecordDirectory());
 
-            // N7 raw requests
+            // Raw requests
             Console.WriteLine("SendRequest(GetSceneList): " + obs.SendRequest("GetSceneList"));
 
             Thread.Sleep(500);
