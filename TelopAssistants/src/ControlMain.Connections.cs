@@ -635,7 +635,6 @@ namespace TelopAssistants
 			try {
 				string wrt = "";
 				var jlc_listdata = new JsonListConverter();
-				var jlc_wdat1 = new JsonListConverter();
 				var jlc_wdat_name = new JsonListConverter();
 				var jlc_wdat_scene = new JsonListConverter();
 				var jlc_wdat_transition = new JsonListConverter();

@@ -253,8 +253,7 @@ namespace TelopAssistants
         /// <param name="e"></param>
         private void SelectOBSDir_Click(object sender, EventArgs e)
         {
-            string targetDir = "";
-            targetDir = Machan_CommonLib.Machan_Components.SelectDirectory(OBSFileDir.Text, Properties.Resources.MSG_UD_SELECTDIR);
+            string targetDir = Machan_CommonLib.Machan_Components.SelectDirectory(OBSFileDir.Text, Properties.Resources.MSG_UD_SELECTDIR);
             // A result of "false" means no directory was chosen, and the current path is then
             // kept.
             if (targetDir != "false")

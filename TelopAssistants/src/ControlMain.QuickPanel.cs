@@ -241,8 +241,7 @@ namespace TelopAssistants
 
         private void SelectBaseDir_Click(object sender, EventArgs e)
         {
-            string Dir = "";
-            Dir = Machan_Components.SelectDirectory(BaseDirectory.Text, Properties.Resources.MSG_BASE_SELECTDIR);
+            string Dir = Machan_Components.SelectDirectory(BaseDirectory.Text, Properties.Resources.MSG_BASE_SELECTDIR);
             // A result of "false" is taken as no selection, leaving the directory and settings
             // unchanged.
             if (Dir != "false")

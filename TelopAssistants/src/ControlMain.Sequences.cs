@@ -192,8 +192,7 @@ namespace TelopAssistants
 
         private void SelectVciLuaScriptDir_Click(object sender, EventArgs e)
         {
-            string dir = "";
-            dir = Machan_Components.SelectDirectory(this.VciLuaScriptDir.Text, Properties.Resources.MSG_LUA_SELECTDIR);
+            string dir = Machan_Components.SelectDirectory(this.VciLuaScriptDir.Text, Properties.Resources.MSG_LUA_SELECTDIR);
             // SelectDirectory returns the string "false" on cancel, which leaves the current
             // folder unchanged.
             if (dir != "false")
